@@ -7,13 +7,11 @@ namespace Syncfusion.Maui.PdfViewer
     using Microsoft.Maui.Devices;
     using Microsoft.Maui.Graphics;
     using Microsoft.Maui.Layouts;
-    using Microsoft.Maui.Storage;
     using Syncfusion.Maui.Core;
     using Syncfusion.Maui.Core.Internals;
     using Syncfusion.Maui.Themes;
     using Syncfusion.Pdf;
     using Syncfusion.Pdf.Graphics;
-    using Syncfusion.Pdf.ImportExport;
 
     /// <summary>
     /// Represents the scroll head of the PDF Viewer.

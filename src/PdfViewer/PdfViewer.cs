@@ -1,10 +1,8 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls.Shapes;
-using Syncfusion.Maui.PdfViewer.Extensions;
 using Shape = Microsoft.Maui.Controls.Shapes.Shape;
 using System.ComponentModel;
 using Syncfusion.Maui.Core;
-using Syncfusion.Compression;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
@@ -14,7 +12,6 @@ using Rectangle = Microsoft.Maui.Graphics.Rect;
 using Size = Microsoft.Maui.Graphics.Size;
 using Color = Microsoft.Maui.Graphics.Color;
 using RectF = Microsoft.Maui.Graphics.RectF;
-using Syncfusion.Maui.Core.Carousel;
 using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Security;
 using Syncfusion.Pdf;
@@ -23,26 +20,21 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Stream = System.IO.Stream;
 using Syncfusion.Pdf.Interactive;
-using Syncfusion.Pdf.Annotations;
 using Syncfusion.Pdf.Graphics;
 using System.Globalization;
-using Syncfusion.Pdf.Widget;
 using System.Windows.Input;
 using Image = Microsoft.Maui.Controls.Image;
 using Point = Microsoft.Maui.Graphics.Point;
 using Syncfusion.Maui.Toolbar;
 using Grid = Microsoft.Maui.Controls.Grid;
-using Syncfusion.Maui.Core.Primitives;
 
 using Microsoft.Maui.Platform;
 #if ANDROID
 using Android.App;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Graphics;
-using Microsoft.Maui.Storage;
 #endif
 #if IOS
 using global::UIKit;
@@ -56,16 +48,9 @@ using Microsoft.Maui.Storage;
 using Microsoft.Maui.Storage;
 #endif
 using Syncfusion.Maui.Themes;
-using Syncfusion.Maui.SignaturePad;
 using Syncfusion.Maui.Buttons;
-using Syncfusion.PdfToImageConverter;
 using System.Reflection.Metadata;
-using static Syncfusion.Maui.PdfViewer.PdfFormEditor;
-using static Syncfusion.Maui.PdfViewer.WebLinkAnnotationSettings;
-using Syncfusion.Maui.PdfViewer.Programmatic;
 using Syncfusion.Maui.Sliders;
-using Syncfusion.Maui.Sliders.Primitives;
-using static Syncfusion.Maui.PdfViewer.PdfFormEditor.RadioButton;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
@@ -104,106 +89,7 @@ namespace Syncfusion.Maui.PdfViewer
     /// </remarks>
     public partial class SfPdfViewer : SfView, ITouchListener, IThemeElement
     {
-        #region Internal Properties
-        internal SfInteractiveScrollViewExt ScrollView { get; set; }
-
-        internal PdfDocumentView DocumentView { get; set; }
-
-        internal OutlineView OutlineView { get; set; }
-
-        internal SinglePageViewContainer? SinglePageViewContainer { get; set; }
-
-        internal ScrollHeadView ScrollHeadView { get; set; }
-
-        internal ScrollHeadView SinglePageScrollHeadView { get; set; }
-
-        internal Grid ScrollableIndicatorEnd { get; set; }
-
-        internal Grid ScrollableIndicatorStart { get; set; }
-
-        internal ShapeAnnotationsToolbarView? ShapeAnnotationsToolbarViewMobile { get; set; }
-
-        internal StickyNoteIconsToolbarView? StickyNoteIconsViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? FreeTextEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? InkEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? LineEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? ArrowEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? RectangleEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? CircleEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? PolygonEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? PolylineEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? HighlightEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? StrikeOutEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? UnderlineEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? SquigglyEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? StickyNoteEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarView? StampEditToolbarViewMobile { get; set; }
-
-        internal SecondaryAnnotationToolbarViewModel? SecondaryAnnotationToolbarViewModel { get; }
-        #endregion
-
-        #region Private Fields
-        private bool m_isDocumentLoaded;
-        private StickyNoteAnnotation focusedStickyNote;
-        private ViewportManager? m_viewportManager;
-        private PdfDocumentManager? m_documentManager;
-        private TextSearchManager? m_textSearchManager;
-        private TextInfoManager? m_textInfoManager;
-        private AnnotationsLoader? annotationsLoader;
-        private ChangeTracker? changeTracker;
-        private DisplayOrientation previousDeviceOrientation;
-        internal Toolbar.SfToolbar? previousToolbar;
-        private bool modificationMade;
-        #endregion
-
         #region Public Properties
-
-        /// <summary>
-        /// Gets or sets a value that indicates the different PDF annotation modes allowed in the <see cref="SfPdfViewer"/>.
-        /// </summary>
-        /// <value>Default value of <see cref="AnnotationMode"/> is <see cref="AnnotationMode.None"/>.</value>
-        /// <remarks>
-        /// The AnnotationMode property determines whether annotations can be added, removed, edited, or imported from the PDF Viewer control.
-        /// </remarks>
-        public AnnotationMode AnnotationMode { get; set; }
-
-        /// <summary>
-        /// Gets or sets a value that indicates the page layout mode in the <see cref="SfPdfViewer"/>.
-        /// </summary>
-        /// <value>The default value of <see cref="PageLayoutMode"/> is <see cref="PageLayoutMode.Continuous"/>.</value>
-        /// <remarks>
-        /// <para>
-        /// The Page layout mode defines how the pages of the PDF document are arranged and displayed. 
-        /// The available options are:
-        /// <list type="bullet">
-        /// <item>
-        /// <description><see cref="PageLayoutMode.Single"/>: Displays one page of the PDF document at a time.</description>
-        /// </item>
-        /// <item>
-        /// <description><see cref="PageLayoutMode.Continuous"/>: Displays the PDF document pages in a continuous vertical layout.</description>
-        /// </item>
-        /// </list>
-        /// </para>
-        /// <code language="xaml">
-        /// &lt;pdfViewer:SfPdfViewer PageLayoutMode="{PageLayoutMode.Single}" /&gt;
-        /// &lt;pdfViewer:SfPdfViewer PageLayoutMode="{PageLayoutMode.Continuous}" /&gt;
-        /// </code>
-        /// </remarks>
-        public PageLayoutMode PageLayoutMode { get; set; }
 
         /// <summary>
         /// Gets a collection of <see cref="Annotation"/> objects representing all annotations in the loaded PDF document.
@@ -270,7 +156,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </example>
         public ReadOnlyObservableCollection<Annotation> Annotations
         {
-            get => annotationsLoader.Annotations;
+            get => new ReadOnlyObservableCollection<Annotation>(annotationsLoader.Annotations);
         }
 
         /// <summary>
@@ -302,7 +188,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// pdfViewer.TextSearchSettings.WholeWord = false;
         /// </code>
         /// </example>
-        public TextSearchSettings TextSearchSettings { get; }
+        public TextSearchSettings TextSearchSettings { get => (TextSearchSettings)GetValue(TextSearchSettingsProperty); set => SetValue(TextSearchSettingsProperty, value); }
         #endregion
 
         #region Public Methods

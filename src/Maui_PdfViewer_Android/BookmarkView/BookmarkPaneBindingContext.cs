@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Interactive;
+using Syncfusion.Pdf.Parsing;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -2,48 +2,30 @@ using System.Collections.ObjectModel;
 using Syncfusion.Maui.Buttons;
 using Microsoft.Maui.Layouts;
 using Syncfusion.Maui.Core;
-using Syncfusion.Maui.Core.Carousel;
 using Syncfusion.Maui.Core.Internals;
-using Syncfusion.Maui.PdfViewer.Internals;
 using Syncfusion.Maui.Themes;
 using Syncfusion.Pdf.Interactive;
 using Syncfusion.Pdf.Parsing;
-using PointerEventArgs = Microsoft.Maui.Controls.PointerEventArgs;
-using KeyboardAccelerator = Syncfusion.Maui.PdfViewer.Internals.KeyboardAccelerator;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.Pdf.Interactive.AcroForms;
 using Syncfusion.Pdf;
 using System.Collections.Generic;
 using System;
-using Syncfusion.Pdf.Xmp;
-using Syncfusion.Maui.PdfViewer.Events;
 using Syncfusion.Maui.Toolbar;
 using System.IO.Compression;
 using System.Net.Http;
 using Microsoft.Maui;
 using Syncfusion.Pdf.Security;
-using Syncfusion.Maui.PdfViewer.StandardStamps;
 using Colors = Microsoft.Maui.Graphics.Colors;
-using Syncfusion.Maui.PdfViewer.CustomStamps;
-using Syncfusion.Maui.PdfViewer.Annotations;
-using Syncfusion.Maui.PdfViewer.Views;
 using Microsoft.Maui.Dispatching;
 using System.Linq;
-using Syncfusion.Maui.PdfViewer.Interfaces;
-using Syncfusion.Pdf.Exporting;
 #if ANDROID
-using Syncfusion.Maui.PdfViewer.Platforms.Android;
 #endif
 #if IOS
 using Foundation;
 using UIKit;
 using Syncfusion.Maui.PdfViewer.Platforms.iOS;
 #endif
-using Syncfusion.Maui.PdfViewer.Platforms.Desktop;
 using System.Runtime.CompilerServices;
-using Syncfusion.Maui.PdfViewer.Platforms;
-using Syncfusion.Pdf.Graphics.Fonts;
-using Syncfusion.Maui.PdfViewer.Annotations.CustomData;
 namespace Syncfusion.Maui.PdfViewer
 {
     /// <summary>
@@ -387,7 +369,7 @@ namespace Syncfusion.Maui.PdfViewer
                 // Reloads the document with the provided password.
                 if (!string.IsNullOrEmpty(e.Password))
                 {
-                    LoadDocument(e.DocumentSource, e.Password, flattenOptions);
+                    LoadDocumentAsync(e.DocumentSource, e.Password, flattenOptions);
                 }
             }
         }

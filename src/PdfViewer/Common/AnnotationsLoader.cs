@@ -1501,7 +1501,7 @@ namespace Syncfusion.Maui.PdfViewer
 
                 var loadedPage = popupAnnotation.Page;
                 annotationBounds = (RectF)AdjustForStickyRotation(loadedPage.Size.Width, loadedPage.Size.Height, loadedPage.Rotation, annotationBounds);
-                dummy = new StickyNoteAnnotation(pageNumber, annotationBounds, popupAnnotation.Text, popupAnnotation.Icon);
+                dummy = new StickyNoteAnnotation(pageNumber, annotationBounds, popupAnnotation.Text, (StickyNoteIcon)popupAnnotation.Icon);
                 var culture = CultureInfo.CurrentCulture;
                 string dateTimeFormats = culture.DateTimeFormat.ShortDatePattern + " " + culture.DateTimeFormat.ShortTimePattern;
                 dummy.DateTime = popupAnnotation.ModifiedDate.ToString(dateTimeFormats, culture);
@@ -1664,23 +1664,23 @@ namespace Syncfusion.Maui.PdfViewer
                     var borderEffect = newSquareAnnotation.BorderStyle;
                     if(oldPdfLoadedAnnotation is PdfLoadedRectangleAnnotation oldRectangleAnnotation)
                     {
-                        borderEffect = oldRectangleAnnotation.BorderEffect.Style;
+                        borderEffect = (BorderStyle)oldRectangleAnnotation.BorderEffect.Style;
                     }
                     else if(oldPdfLoadedAnnotation is PdfLoadedSquareAnnotation oldSquareAnnotation)
                     {
-                        borderEffect = oldSquareAnnotation.BorderEffect.Style;
+                        borderEffect = (BorderStyle)oldSquareAnnotation.BorderEffect.Style;
                     }
 
-                    newSquareAnnotation.SetBorderStyleWithoutNotification((Syncfusion.Maui.Core.Annotations.BorderStyle)borderEffect);
+                    newSquareAnnotation.SetBorderStyleWithoutNotification((BorderStyle)borderEffect);
                 }
                 else if (newShapeAnnotation is PolygonAnnotation newPolygonAnnotation)
                 {
                     var borderEffect = newPolygonAnnotation.BorderStyle;
                     if(oldPdfLoadedAnnotation is PdfLoadedPolygonAnnotation oldPolygonAnnotation)
                     {
-                        borderEffect = oldPolygonAnnotation.BorderEffect.Style;
+                        borderEffect = (BorderStyle)oldPolygonAnnotation.BorderEffect.Style;
                     }
-                    newPolygonAnnotation.SetBorderStyleWithoutNotification((Syncfusion.Maui.Core.Annotations.BorderStyle)borderEffect);
+                    newPolygonAnnotation.SetBorderStyleWithoutNotification((BorderStyle)borderEffect);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics.Drawables;
-using Android.Text;
 using Android.Views.InputMethods;
 using AndroidX.AppCompat.Widget;
 using Microsoft.Maui.Handlers;

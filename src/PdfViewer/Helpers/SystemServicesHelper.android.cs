@@ -1,11 +1,9 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using Android.Views.Accessibility;
 using Java.Lang;
-using Java.Nio;
 using Microsoft.Maui;
 using System;
 

@@ -1,14 +1,10 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Views.InputMethods;
-using ACore = AndroidX.Core.View;
-using AndroidX.AppCompat.App;
 using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.LifecycleEvents;
 using Microsoft.Maui.Platform;
 using Syncfusion.Maui.Core.Internals;
 using System;
@@ -16,7 +12,6 @@ using System.Timers;
 using Microsoft.Maui.Devices;
 using Android.Graphics;
 using Microsoft.Maui.Graphics.Platform;
-using AndroidX.AppCompat.Content.Res;
 using Android.Util;
 using Microsoft.Maui.Layouts;
 using Application = Android.App.Application;
@@ -24,6 +19,7 @@ using Color = Microsoft.Maui.Graphics.Color;
 using Size = Microsoft.Maui.Graphics.Size;
 using Point = Microsoft.Maui.Graphics.Point;
 using Rect = Microsoft.Maui.Graphics.Rect;
+using Timer = System.Timers.Timer;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -1,14 +1,9 @@
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Net;
 using Android.OS;
-using Android.Provider;
 using Android.Views;
-using Android.Webkit;
-using AndroidX.Core.Content;
 using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Graphics.Platform;

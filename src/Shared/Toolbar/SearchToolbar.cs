@@ -4,6 +4,7 @@ using Syncfusion.Maui.Toolbar;
 using System.ComponentModel;
 #if !__UWP__
 using TextChangedEventArgs = Microsoft.Maui.Controls.TextChangedEventArgs;
+using Syncfusion.Pdf.Parsing;
 #endif
 
 namespace Syncfusion.Maui.PdfViewer

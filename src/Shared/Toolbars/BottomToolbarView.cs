@@ -4,7 +4,6 @@ using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Toolbar;
 using System.Runtime.CompilerServices;
-using Tooltip = Syncfusion.Maui.Core.Tooltip;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls.Shapes;
-using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 using Syncfusion.Maui.Core;

@@ -1,4 +1,5 @@
 using Syncfusion.Pdf;
+using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf.Interactive;
 using System;
@@ -47,7 +48,7 @@ namespace Syncfusion.Maui.PdfViewer
                         annotation.Flatten = true;
 
                     PdfBorderEffect borderEffect = annotation.BorderEffect;
-                    borderEffect.Style = square.BorderStyle;
+                    borderEffect.Style = (PdfBorderEffectStyle)square.BorderStyle;
                     borderEffect.Intensity = 2;
                     annotation.BorderEffect = borderEffect;
                     pdfAnnotation = annotation;
@@ -59,7 +60,7 @@ namespace Syncfusion.Maui.PdfViewer
 
                     loadedSquareAnnotation.Border.BorderLineWidth = (int)square.BorderWidth;
                     PdfBorderEffect borderEffect = loadedSquareAnnotation.BorderEffect;
-                    borderEffect.Style = square.BorderStyle;
+                    borderEffect.Style = (PdfBorderEffectStyle)square.BorderStyle;
                     borderEffect.Intensity = 2;
                     loadedSquareAnnotation.BorderEffect = borderEffect;
                 }
@@ -72,7 +73,7 @@ namespace Syncfusion.Maui.PdfViewer
                     loadedRectangleAnnotation.Border.Width = (int)square.BorderWidth;
                     loadedRectangleAnnotation.LineBorder.BorderLineWidth = (int)square.BorderWidth;
                     PdfBorderEffect borderEffect = loadedRectangleAnnotation.BorderEffect;
-                    borderEffect.Style = square.BorderStyle;
+                    borderEffect.Style = (PdfBorderEffectStyle)square.BorderStyle;
                     borderEffect.Intensity = 2;
                     loadedRectangleAnnotation.BorderEffect = borderEffect;
                 }
@@ -248,7 +249,7 @@ namespace Syncfusion.Maui.PdfViewer
                         polygonAnnotation.Border.BorderWidth = (int)polygon.BorderWidth;
                         polygonAnnotation.PolygonPoints = pointValue;
                         PdfBorderEffect borderEffect = polygonAnnotation.BorderEffect;
-                        borderEffect.Style = polygon.BorderStyle;
+                        borderEffect.Style = (PdfBorderEffectStyle)polygon.BorderStyle;
                         borderEffect.Intensity = 2;
                         polygonAnnotation.BorderEffect = borderEffect;
                     }
@@ -380,7 +381,7 @@ namespace Syncfusion.Maui.PdfViewer
                     else
                     {
                         PdfRubberStampAnnotation annotation = new PdfRubberStampAnnotation(boundsValue);
-                        annotation.Icon = stamp.StampType;
+                        annotation.Icon = (PdfRubberStampAnnotationIcon)stamp.StampType;
                         annotation.Rotate = rotationAngle;
                         if ((viewerAnnotation.FlattenOnSave || isPreserved) && annotation != null)
                         {
@@ -401,7 +402,7 @@ namespace Syncfusion.Maui.PdfViewer
                             Stream imageStream = stamp.Stream;
                             PdfBitmap image = new PdfBitmap(imageStream);
 
-                            rubberStampAnnotation.Rotate = page.Rotation;
+                            rubberStampAnnotation.Rotate = (PdfAnnotationRotateAngle)page.Rotation;
 
                             rubberStampAnnotation.Appearance.Normal.Graphics.DrawImage(image, new Syncfusion.Drawing.RectangleF(0, 0, viewerAnnotation.BoundingBox.Width, viewerAnnotation.BoundingBox.Height));
                         }
@@ -488,7 +489,7 @@ namespace Syncfusion.Maui.PdfViewer
                 if (pdfAnnotation is null)
                 {
                     PdfPopupAnnotation annotation = new PdfPopupAnnotation(bounds);
-                    annotation.Icon = noteAnnotation.Icon;
+                    annotation.Icon = (PdfPopupIcon)noteAnnotation.Icon;
                     annotation.Text = noteAnnotation.Text;
                     CultureInfo cultureInfo = CultureInfo.CurrentCulture;
                     string dateFormat = cultureInfo.DateTimeFormat.ShortDatePattern + ' ' + cultureInfo.DateTimeFormat.ShortTimePattern;
@@ -566,7 +567,7 @@ namespace Syncfusion.Maui.PdfViewer
                     if ((viewerAnnotation.FlattenOnSave || isPreserved) && !viewerAnnotation.Hidden)
                         loadedPopupAnnotation.Flatten = true;
                     loadedPopupAnnotation.Text = value.Text;
-                    loadedPopupAnnotation.Icon = value.Icon;
+                    loadedPopupAnnotation.Icon = (PdfPopupIcon)value.Icon;
                 }
 
                 a1 = (byte)(viewerAnnotation.FillColor.Alpha * 255f);
@@ -581,7 +582,7 @@ namespace Syncfusion.Maui.PdfViewer
                     var font = (FreeTextAnnotation)viewerAnnotation;
                     freeText.Font = new PdfStandardFont(PdfFontFamily.Helvetica, font.FontSize);
 
-                    freeText.Rotate = page.Rotation;
+                    freeText.Rotate = (PdfAnnotationRotateAngle)page.Rotation;
                     freeText.TextMarkupColor = pdfAnnotation.Color;
                     if (a1 == 0)
                         freeText.Color = new PdfColor(Color.Transparent);

@@ -1,4 +1,3 @@
-using Microsoft.Maui.Storage;
 using Path = System.IO.Path;
 using System;
 using System.Linq;
@@ -11,7 +10,6 @@ using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Themes;
 using Syncfusion.Maui.Toolbar;
 using Syncfusion.Maui.ListView;
-using Syncfusion.Maui.SignaturePad;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Interactive;
 using Syncfusion.Pdf.Parsing;

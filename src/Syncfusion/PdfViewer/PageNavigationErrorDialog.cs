@@ -21,7 +21,6 @@ using Microsoft.Maui.Controls;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Toolbar;
 using Syncfusion.Maui.ListView;
-using Microsoft.Maui.Animations;
 
 namespace Syncfusion.Maui.PdfViewer
 {

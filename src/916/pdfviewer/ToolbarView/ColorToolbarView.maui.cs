@@ -6,11 +6,10 @@ using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Toolbar;
-using Syncfusion.Maui.SignaturePad;
 using Microsoft.Maui.Devices;
-using Microsoft.Maui.Controls.Compatibility;
 using Microsoft.Maui.Handlers;
 using System.ComponentModel;
+using PropertyChangingEventArgs = Microsoft.Maui.Controls.PropertyChangingEventArgs;
 #if __ANDROID__ || __IOS__
 #endif
 namespace Syncfusion.Maui.PdfViewer

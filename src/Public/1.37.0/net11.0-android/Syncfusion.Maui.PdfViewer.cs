@@ -7,11 +7,9 @@ namespace Syncfusion.Maui.PdfViewer
     using System.Collections.Generic;
     using Microsoft.Maui;
     using Microsoft.Maui.Controls;
-    using Microsoft.Maui.Controls.Handlers.Items;
     using Microsoft.Maui.Devices;
     using Microsoft.Maui.Graphics;
     using Microsoft.Maui.Layouts;
-    using Microsoft.Maui.Storage;
     using Syncfusion.Pdf;
     using Syncfusion.Pdf.Graphics;
     using Syncfusion.Pdf.Parsing;

@@ -94,7 +94,7 @@ public class CheckboxFormField : FormField
     {
         this.checkedIndex = -1;
         this.isChecked = field.Checked;
-        this.Style = field.Style;
+        this.Style = (CheckBoxStyle)field.Style;
         bool isHidden = field.Visibility == PdfFormFieldVisibility.Hidden || !field.Visible;
         base.SetHidden(isHidden);
 

@@ -302,8 +302,8 @@ namespace Syncfusion.Maui.PdfViewer
 
             if (e is FormFieldPropertyChangedEventArgs formFieldChangedEventArgs)
             {
-                FormField? formField = sender as FormField;
-                if (formField != null)
+                FormField? changedFormField = sender as FormField;
+                if (changedFormField != null)
                 {
                     var oldValue = formFieldChangedEventArgs.OldValue;
                     var newValue = formFieldChangedEventArgs.NewValue;
@@ -311,12 +311,12 @@ namespace Syncfusion.Maui.PdfViewer
                     if ((changeTracker == null || !changeTracker.IsBulkFormChangeInProgress) && formFieldChangedEventArgs.PropertyName != "Signature")
                     {
                         CheckChangeTrackerReady();
-                        var change = new FormFieldChangeRecord(formField, oldValue, newValue, propertyName);
+                        var change = new FormFieldChangeRecord(changedFormField, oldValue, newValue, propertyName);
                         var command = new FormFieldEditCommand(change);
                         changeTracker?.RegisterChange(command);
                     }
 
-                    var change1 = new FormFieldValueChangedEventArgs(formField, oldValue, newValue);
+                    var change1 = new FormFieldValueChangedEventArgs(changedFormField, oldValue, newValue);
                     FormFieldValueChanged?.Invoke(this, change1);
                 }
             }

@@ -1,4 +1,3 @@
-using Syncfusion.Maui.PdfViewer.Resources.Strings;
 using Syncfusion.Maui.Toolbar;
 using static Microsoft.Maui.Controls.Button;
 using Location = Microsoft.Maui.Graphics.Point;

@@ -1,17 +1,11 @@
-using Android.Graphics.Pdf;
 using Android.OS;
 using Android.Print;
-using Android.Webkit;
-using Syncfusion.Pdf.Compression;
 using Exception = System.Exception;
 #if NET8_0_OR_GREATER && !NETSTANDARD
-using Build = Android.OS.Build;
-using Environment = Android.OS.Environment;
 #else
 using static Android.OS.Build;
 using static Android.OS.Environment;
 #endif
-using Size = Android.Graphics.Pdf.PdfDocument.Page;
 #pragma warning disable
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -4,11 +4,8 @@ using Android.Content;
 using Android.OS;
 using Android.Print;
 using Java.Lang;
-using AndroidX.Core.Content;
 using Microsoft.Maui.ApplicationModel;
 #if NET8_0_OR_GREATER && !NETSTANDARD
-using Build = Android.OS.Build;
-using Environment = Android.OS.Environment;
 #else
 using static Android.OS.Build;
 using static Android.OS.Environment;
@@ -16,11 +13,8 @@ using static Android.OS.Environment;
 using Path = System.IO.Path;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Parsing;
-using Syncfusion.Compression.Zlib;
 using Exception = System.Exception;
 using Microsoft.Maui;
-using Syncfusion.Pdf.Data;
-using Syncfusion.Pdf.Compression;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -8,7 +8,6 @@ using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Themes;
 #if IOS || ANDROID || MACCATALYST || WINDOWS
-using Syncfusion.Maui.PdfViewer.Platform;
 #endif
 using Syncfusion.Pdf.Parsing;
 namespace Syncfusion.Maui.PdfViewer
@@ -259,7 +258,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// <param name="annotationDataFormat">The format of the annotation data within the stream.</param>
         public void ImportAnnotations(Stream stream, AnnotationDataFormat annotationDataFormat)
         {
-            var annotations = annotationsLoader?.ImportAndGetAnnotations(stream, annotationDataFormat);
+            var annotations = annotationsLoader?.ImportAndGetAnnotations(stream, annotationDataFormat, CancellationToken.None);
             if (annotations != null && annotations.Any())
                 AddAnnotations(annotations);
         }

@@ -13,6 +13,7 @@ namespace Syncfusion.Maui.PdfViewer
     using Syncfusion.Maui.Core;
     using Syncfusion.Maui.Core.Internals;
     using Syncfusion.Maui.Themes;
+    using Syncfusion.Pdf.Parsing;
 #if ANDROID
     using static Syncfusion.Maui.PdfViewer.FreeTextAnnotation;
 #endif

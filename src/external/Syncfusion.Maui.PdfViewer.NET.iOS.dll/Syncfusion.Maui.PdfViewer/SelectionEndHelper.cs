@@ -1,11 +1,11 @@
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls.Shapes;
-using Microsoft.Maui.Controls.PlatformConfiguration;
 using System.Collections.Generic;
 
 using Syncfusion.Pdf;
 using System;
+using Path = Microsoft.Maui.Controls.Shapes.Path;
 
 namespace Syncfusion.Maui.PdfViewer;
 

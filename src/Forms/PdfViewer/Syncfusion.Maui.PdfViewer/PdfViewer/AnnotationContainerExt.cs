@@ -813,7 +813,7 @@ namespace Syncfusion.Maui.PdfViewer
                     {
                         if (annotationView is ShapeDrawableView shapeDrawable)
                         {
-                            shapeDrawable.BorderStyle = polygonAnnotation.BorderStyle;
+                            shapeDrawable.BorderStyle = (Syncfusion.Maui.Core.Annotations.BorderStyle)polygonAnnotation.BorderStyle;
                         }
 
                         annotationView.InvalidateDrawable();
@@ -840,7 +840,7 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (annotationView is ShapeDrawableView shapeDrawable)
                     {
-                        shapeDrawable.BorderStyle = squareAnnotation.BorderStyle;
+                        shapeDrawable.BorderStyle = (Syncfusion.Maui.Core.Annotations.BorderStyle)squareAnnotation.BorderStyle;
                     }
 
                     annotationView.InvalidateDrawable();

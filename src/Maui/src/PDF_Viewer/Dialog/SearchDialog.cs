@@ -13,7 +13,6 @@ using Microsoft.Maui.Layouts;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using Syncfusion.Maui.Sliders;
-using Syncfusion.Maui.Core.InternalElement;
 using Syncfusion.Maui.Themes;
 
 namespace Syncfusion.Maui.PdfViewer

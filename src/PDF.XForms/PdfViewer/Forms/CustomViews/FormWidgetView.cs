@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Graphics.Internals;
+using Syncfusion.Pdf.Graphics;
 
 namespace Syncfusion.Maui.PdfViewer
 {

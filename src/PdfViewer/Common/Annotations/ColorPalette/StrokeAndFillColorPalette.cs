@@ -9,7 +9,6 @@ using Grid = Microsoft.Maui.Controls.Grid;
 using Syncfusion.Maui.TabView;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Sliders;
-using Syncfusion.Maui.PdfViewer.Internal.Extensions;
 
 namespace Syncfusion.Maui.PdfViewer
 {

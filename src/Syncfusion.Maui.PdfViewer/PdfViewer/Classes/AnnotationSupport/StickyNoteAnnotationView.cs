@@ -4,7 +4,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Maui.PdfViewer;
-using Microsoft.Maui.Controls.Internals;
 
 namespace Syncfusion.Maui.PdfViewer
 {

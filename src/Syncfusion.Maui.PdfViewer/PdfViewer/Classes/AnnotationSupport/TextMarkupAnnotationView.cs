@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Pdf;
+using Path = Microsoft.Maui.Controls.Shapes.Path;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -8,13 +8,10 @@ using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Graphics;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Annotations;
-using Syncfusion.Maui.Core.Carousel;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Core.Localization;
-using Syncfusion.Maui.Core.Tools;
 using Syncfusion.Maui.Themes;
 using static Syncfusion.Maui.PdfViewer.ViewportManager;
-using Syncfusion.Maui.PdfViewer.Hyperlinks;
 using System.Runtime.CompilerServices;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.ApplicationModel;
@@ -23,9 +20,7 @@ using System.Diagnostics.CodeAnalysis;
 using Syncfusion.Maui.ListView.Helpers;
 using System.Collections.ObjectModel;
 using Syncfusion.Maui.Toolbar;
-using Syncfusion.Maui.Core.Hosting;
 #if ANDROID
-using Syncfusion.Maui.PdfViewer.Platform;
 #endif
 #if WINDOWS
 using Syncfusion.Maui.PdfViewer.Platform;
@@ -864,12 +859,10 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (d is SfPdfViewer viewer)
                     {
-                        viewer.m_documentManager?.ShowHideBookmarkLocation();
-                        viewer.OutlineView.IsOutlineShow = (bool)n;
-                        if (viewer.OutlineView.IsOutlineShow == true)
-                        {
-                            viewer.LeftToolbar?.SelectItem();
-                        }
+                        if ((bool)n)
+                            viewer.ShowOutlineView();
+                        else
+                            viewer.OutlineView?.Close();
                     }
                 });
 
@@ -885,9 +878,12 @@ namespace Syncfusion.Maui.PdfViewer
                 null,
                 propertyChanged: (d, o, n) =>
                 {
-                    if (d is SfPdfViewer viewer && viewer.PdfViewerControl?.DocumentView != null)
+                    if (d is SfPdfViewer viewer)
                     {
-                        viewer.PdfViewerControl.DocumentView.ShowToolbars = (bool)n;
+                        if ((bool)n)
+                            viewer.ShowToolbar();
+                        else
+                            viewer.HideToolbar();
                     }
                 }
                 );
@@ -940,7 +936,7 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (d is SfPdfViewer viewer)
                     {
-                        viewer.m_zoomToRequest = viewer.Zoom((float)n);
+                        viewer.ZoomTo((float)n);
                     }
                 },
                 coerceValue: (sfpdfviewr, value) =>
@@ -954,28 +950,27 @@ namespace Syncfusion.Maui.PdfViewer
         /// The bindable property to indicates the current page number of the document currently displayed in the PDF Viewer control.
         /// </summary>
         public static readonly BindableProperty PageNumberProperty =
-            BindableProperty.CreateReadOnly(nameof(PageNumber), typeof(int), typeof(SfPdfViewer), 0).BindingProperty;
+            (PageNumberPropertyKey = BindableProperty.CreateReadOnly(nameof(PageNumber), typeof(int), typeof(SfPdfViewer), 0)).BindableProperty;
 
         /// <summary>
         /// The bindable property to indicates the count of page.
         /// </summary>
         public static readonly BindableProperty PageCountProperty =
-            BindableProperty.CreateReadOnly(nameof(PageCount),
+            (PageCountPropertyKey = BindableProperty.CreateReadOnly(nameof(PageCount),
                 typeof(int),
                 typeof(SfPdfViewer),
                 0, BindingMode.Default,
-                null).BindingProperty;
+                null)).BindableProperty;
 
         /// <summary>
         /// The bindable property to indicates the PDF document to be loaded in the PDF viewer control.
         /// </summary>
         public static readonly BindableProperty DocumentSourceProperty =
             BindableProperty.Create(nameof(DocumentSource),
-                typeof(Stream),
+                typeof(object),
                 typeof(SfPdfViewer),
                 default(Stream),
                 BindingMode.Default,
-                null,
                 propertyChanged: (d, o, n) =>
                 {
                     try
@@ -991,7 +986,7 @@ namespace Syncfusion.Maui.PdfViewer
                             ///
                             if (viewer.IsDocumentLoaded && viewer.m_isAsynchronousLoadRequest != true)
                             {
-                                viewer.LoadDocument();
+                                viewer.LoadDocumentAsync(viewer.DocumentSource);
                             }
                         }
                     }
@@ -1036,9 +1031,8 @@ namespace Syncfusion.Maui.PdfViewer
                             pdfViewer.m_cancellationTokenSource.Dispose();
                         }
 
-                        if (annotationMode != Maui.PdfViewer.AnnotationMode.None)
-                            pdfViewer.PerformingAnnotationOperation(annotationMode);
-                        else
+                        pdfViewer.OnAnnotationModeChanged(annotationMode);
+                        if (annotationMode == Maui.PdfViewer.AnnotationMode.None)
                         {
                             if (pdfViewer.m_pageLayoutModeRequest != pdfViewer.m_documentManager?.PageLayoutMode)
                                 pdfViewer.PageLayoutMode = pdfViewer.m_pageLayoutModeRequest;
@@ -1048,8 +1042,6 @@ namespace Syncfusion.Maui.PdfViewer
                         if (pdfViewer.SinglePageViewContainer != null
                             && pdfViewer.SinglePageViewContainer.Count > 0)
                         {
-                            var singlePageScrollViewGesture = pdfViewer.GestureManager;
-                            singlePageScrollViewGesture.m_textSelectionOverlay?.Dispose();
 
                             // Maintain single page view scroll position while change AnnotationMode.
                             var scrollValue = pdfViewer.SinglePageViewContainer!.SelectedChild!.ScrollView!.ScrollY;
@@ -1067,13 +1059,13 @@ namespace Syncfusion.Maui.PdfViewer
         /// The bindable property to indicates the vertical offset value of the document which currently displays in PdfViewer control.
         /// </summary>
         public static readonly BindableProperty VerticalOffsetProperty =
-            BindableProperty.CreateReadOnly(nameof(VerticalOffset),
+            (VerticalOffsetPropertyKey = BindableProperty.CreateReadOnly(nameof(VerticalOffset),
                 typeof(double),
                 typeof(SfPdfViewer),
                 0d,
                 BindingMode.Default,
                 null,
-                null).BindingProperty;
+                null)).BindableProperty;
 
 
         /// <summary>
@@ -1081,48 +1073,48 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
 
         public static readonly BindableProperty HorizontalOffsetProperty =
-            BindableProperty.CreateReadOnly(nameof(HorizontalOffset),
+            (HorizontalOffsetPropertyKey = BindableProperty.CreateReadOnly(nameof(HorizontalOffset),
                 typeof(double),
                 typeof(SfPdfViewer),
                 0d,
                 BindingMode.Default,
-                null,null).BindingProperty;
+                null,null)).BindableProperty;
 
         /// <summary>
         ///  The bindable property to indicates the height of the PDF document used by PDF viewer control.
         /// </summary>
         public static readonly BindableProperty ExtentHeightProperty =
-            BindableProperty.CreateReadOnly(nameof(ExtentHeight),
+            (ExtentHeightPropertyKey = BindableProperty.CreateReadOnly(nameof(ExtentHeight),
                 typeof(double),
                 typeof(SfPdfViewer),
                 0d,
                 BindingMode.Default,
                 null,
-                null).BindingProperty;
+                null)).BindableProperty;
 
         /// <summary>
         /// The bindable property to indicates the width of the PDF document used by PDF viewer control.
         /// </summary>
         public static readonly BindableProperty ExtentWidthProperty =
-            BindableProperty.CreateReadOnly(nameof(ExtentWidth),
+            (ExtentWidthPropertyKey = BindableProperty.CreateReadOnly(nameof(ExtentWidth),
                 typeof(double),
                 typeof(SfPdfViewer),
                 0d,
                 BindingMode.Default,
                 null,
-                null).BindingProperty;
+                null)).BindableProperty;
 
         /// <summary>
         /// The bindable property to indicates a value whether it can show scroll head.
         /// </summary>
         public static readonly BindableProperty ShowScrollHeadProperty =
-            BindableProperty.CreateReadOnly(nameof(ShowScrollHead),
+            (ShowScrollHeadPropertyKey = BindableProperty.CreateReadOnly(nameof(ShowScrollHead),
                 typeof(bool),
                 typeof(SfPdfViewer),
                 true,
                 BindingMode.Default,
                 null,
-                null).BindingProperty;
+                null)).BindableProperty;
 
         /// <summary>
         /// The bindable property to indicates whether to enable document link navigation when a bookmark link is tapped.
@@ -1180,7 +1172,7 @@ namespace Syncfusion.Maui.PdfViewer
                 propertyChanged: OnTextSearchSettingsPropertyChanged,
                 defaultValueCreator: (d) =>
                 {
-                    return new TextSearchSettings(false);
+                    return new TextSearchSettings();
                 });
 
         /// <summary>
@@ -1196,7 +1188,7 @@ namespace Syncfusion.Maui.PdfViewer
                 propertyChanged: OnTextSelectionSettingsPropertyChanged,
                 defaultValueCreator: (d) =>
                 {
-                    return new TextSelectionSettings(false, false, false);
+                    return new TextSelectionSettings();
                 });
 
         /// <summary>
@@ -1227,7 +1219,7 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (d is SfPdfViewer pdfViewer && pdfViewer.IsDocumentLoaded)
                     {
-                        pdfViewer.InitializePageLayoutMode((PageLayoutMode)n);
+                        pdfViewer.OnPageLayoutModeChanged((PageLayoutMode)n);
                     }
                 }
             );
@@ -1239,14 +1231,14 @@ namespace Syncfusion.Maui.PdfViewer
             BindableProperty.Create(nameof(ZoomMode),
                 typeof(ZoomMode),
                 typeof(SfPdfViewer),
-                ZoomMode.FitPage,
+                ZoomMode.FitToPage,
 				BindingMode.Default,
 				null,
                 propertyChanged: (d, o, n) =>
                 {
                     if (d is SfPdfViewer pdfViewer && pdfViewer.IsDocumentLoaded)
                     {
-                        pdfViewer.InitializeZoomMode((ZoomMode)n);
+                        pdfViewer.OnZoomModeChanged((ZoomMode)n);
                     }
                 }
                 );

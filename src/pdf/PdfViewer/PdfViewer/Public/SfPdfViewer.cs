@@ -1,10 +1,6 @@
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Internals;
-using Syncfusion.Maui.Core.Primitives;
-using Syncfusion.Maui.Core.Themes;
-using Syncfusion.Maui.Core.TextInputLayout;
-using Syncfusion.Maui.DataSource.Extensions;
 using System;
 using System.Linq;
 using Syncfusion.Pdf;
@@ -17,7 +13,6 @@ using UIKit;
 #if WINDOWS
 using Colors = Microsoft.UI.Colors;
 #endif
-using Syncfusion.Maui.Core.Hosting;
 using System.Collections.Generic;
 using Syncfusion.Maui.Core.Annotations;
 
@@ -436,7 +431,7 @@ namespace Syncfusion.Maui.PdfViewer
 
             var TouchPoint = e.TouchPoint;
 
-            if (this.AnnotationSettings.Ink.TouchScreenInputMode == Core.Annotations.TouchScreenInputMode.Stylus)
+            if (this.AnnotationSettings.Ink.TouchScreenInputMode == TouchScreenInputMode.Stylus)
             {
                 if ((e.PointerDeviceType != PointerDeviceType.Stylus))
                 {

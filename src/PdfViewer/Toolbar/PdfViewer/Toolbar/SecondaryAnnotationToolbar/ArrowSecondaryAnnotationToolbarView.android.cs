@@ -1,4 +1,3 @@
-using Microsoft.Maui.Controls.PlatformConfiguration;
 using Syncfusion.Maui.Toolbar;
 using System.Linq;
 namespace Syncfusion.Maui.PdfViewer

@@ -1,7 +1,6 @@
 using Syncfusion.Maui.Toolbar;
 using System.Linq;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.PlatformConfiguration;
 
 namespace Syncfusion.Maui.PdfViewer
 {

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.PlatformConfiguration;
 using System.Linq;
 
 namespace Syncfusion.Maui.PdfViewer

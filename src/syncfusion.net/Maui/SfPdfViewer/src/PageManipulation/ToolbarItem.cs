@@ -2,7 +2,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.Toolbar;
-using Syncfusion.Maui.Toolbar.Internals;
 namespace Syncfusion.Maui.PdfViewer
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Syncfusion.Maui.Toolbar;
-using Syncfusion.Maui.Toolbar.Internals;
 namespace Syncfusion.Maui.PdfViewer
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.Toolbar;
-using Syncfusion.Maui.Toolbar.Internals;
 using System;
 using System.Collections.Generic;
 namespace Syncfusion.Maui.PdfViewer

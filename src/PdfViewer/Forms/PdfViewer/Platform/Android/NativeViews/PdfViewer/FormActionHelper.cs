@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
