@@ -1657,7 +1657,7 @@ namespace Syncfusion.Maui.PdfViewer
         {
             if (this.SelectionEndHelper != null)
             {
-                this.IsSelectionStartBubblePressed = this.SelectionEndHelper.IsPathSelected(point);
+                this.IsSelectionStartBubblePressed = this.SelectionEndHelper.IsPathSelected(point, false);
                 this.IsSelectionEndBubblePressed = this.SelectionEndHelper.IsPathSelected(point, true);
             }
         }

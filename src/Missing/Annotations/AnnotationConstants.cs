@@ -10,7 +10,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// <summary>
         /// Gets or sets the factor from PDF points to the page view's unzoomed size (kept by the document manager).
         /// </summary>
-        internal static double PageSizeMultiplier { get; set; } = 1;
+        internal static float PageSizeMultiplier { get; set; } = 1;
 
         /// <summary>
         /// Gets or sets the current zoom factor of the viewer.

@@ -171,6 +171,21 @@ namespace Syncfusion.Maui.PdfViewer
         #endregion
 
         #region Methods
+        /// <summary>Gets the color of a theme brush: its own color, or the first color of its gradient.</summary>
+        static Color BrushToColor(object value) => value switch
+        {
+            SolidColorBrush solid => solid.Color,
+            LinearGradientBrush gradient when gradient.GradientStops.Count > 0 => gradient.GradientStops[0].Color,
+            Color color => color,
+            _ => Colors.Transparent,
+        };
+
+        /// <summary>Shows the current page number in the page count label.</summary>
+        internal void UpdatePageNumberLabel()
+        {
+            PageCountLabelView?.SetPageNumberLabelText(PageNumber);
+        }
+
         /// <summary>Ends the editing of a free text when another annotation mode is chosen.</summary>
         void UpdateFreeText()
         {

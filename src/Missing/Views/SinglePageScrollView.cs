@@ -45,6 +45,20 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal ViewportManager? ViewportManager { get; private set; }
 
+        /// <summary>
+        /// Gets the scroll view of the page, which is this view.
+        /// </summary>
+        internal SinglePageScrollView ScrollView => this;
+
+        /// <summary>
+        /// Gets or sets the vertical scroll offset; setting it scrolls the page.
+        /// </summary>
+        internal new double ScrollY
+        {
+            get => base.ScrollY;
+            set => ScrollTo(ScrollX, value, false);
+        }
+
         #endregion
 
         #region Methods

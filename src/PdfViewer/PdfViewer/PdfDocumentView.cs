@@ -2,10 +2,11 @@ using Syncfusion.Maui.Core;
 using Syncfusion.Pdf;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using Microsoft.Maui.Layouts;
 
 namespace Syncfusion.Maui.PdfViewer
 {
-	internal class PdfDocumentView : SfView
+	internal partial class PdfDocumentView : SfView
     {
         #region Fields
 

@@ -18,6 +18,11 @@ namespace Syncfusion.Maui.PdfViewer
         private SfPdfViewer? pdfViewer;
 
         /// <summary>
+        /// Gets the more options menu of the toolbars.
+        /// </summary>
+        internal MoreOptionToolbarLayout? moreOptionsToolbarView => this.pdfViewer?.MoreOptionToolbarLayoutViewMobile as MoreOptionToolbarLayout;
+
+        /// <summary>
         /// The currently pressed icon view in the toolbar.
         /// </summary>
         private Microsoft.Maui.Controls.View? iconView;

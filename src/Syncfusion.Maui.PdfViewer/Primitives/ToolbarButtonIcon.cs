@@ -378,6 +378,14 @@ namespace Syncfusion.Maui.PdfViewer
         }
 
         /// <summary>
+        /// Applies the current theme of the control key to this icon.
+        /// </summary>
+        private void InitializeThemeResources(string controlKey)
+        {
+            ThemeElement.InitializeThemeResources(this, controlKey);
+        }
+
+        /// <summary>
         /// Method to obtain get value based on last changed property.
         /// </summary>
         /// <param name="oldTheme">Previous theme of the application.</param>

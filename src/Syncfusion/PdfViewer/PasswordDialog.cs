@@ -59,6 +59,14 @@ namespace Syncfusion.Maui.PdfViewer
             });
         }
 
+        /// <summary>
+        /// Runs the action on the dialog's UI thread.
+        /// </summary>
+        private void Dispatch(Action action)
+        {
+            DispatcherUtils.Dispatch(this, action);
+        }
+
         private Label? description;
 
         private Button? okButton;

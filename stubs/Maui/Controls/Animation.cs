@@ -1,7 +1,6 @@
 // Stand-in for MAUI (Microsoft.Maui.Controls): Animation, Easing and the ViewExtensions animations, run on the host's dispatcher.
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
 
 namespace Microsoft.Maui
@@ -30,6 +29,18 @@ namespace Microsoft.Maui
 namespace Microsoft.Maui.Controls
 {
     /// <summary>
+    /// An object animations can run on.
+    /// </summary>
+    public interface IAnimatable
+    {
+        /// <summary>Begins a batch of property changes.</summary>
+        void BatchBegin();
+
+        /// <summary>Commits a batch of property changes.</summary>
+        void BatchCommit();
+    }
+
+    /// <summary>
     /// Runs a callback from a start value to an end value over time.
     /// </summary>
     public class Animation
@@ -47,7 +58,7 @@ namespace Microsoft.Maui.Controls
         }
 
         /// <summary>Starts the animation on <paramref name="owner"/>; a running animation of the same name is aborted.</summary>
-        public void Commit(VisualElement owner, string name, uint length = 250, Easing? easing = null, Action<double, bool>? finished = null)
+        public void Commit(IAnimatable owner, string name, uint length = 250, Easing? easing = null, Action<double, bool>? finished = null)
         {
             Animator.Run(owner, name, length, easing, p => m_callback(Animator.Lerp(m_start, m_end, p)), aborted => finished?.Invoke(m_end, aborted));
         }
@@ -82,27 +93,35 @@ namespace Microsoft.Maui.Controls
     /// </summary>
     static class Animator
     {
-        static readonly ConditionalWeakTable<VisualElement, Dictionary<string, Action>> s_running = new();
+        static readonly ConditionalWeakTable<object, Dictionary<string, Action>> s_running = new();
 
         /// <summary>Interpolates from <paramref name="start"/> to <paramref name="end"/>; progress 1 gives exactly the end.</summary>
         internal static double Lerp(double start, double end, double progress) => progress >= 1 ? end : start + (end - start) * progress;
 
-        internal static Task<bool> RunAsync(VisualElement owner, string name, uint length, Easing? easing, Action<double> step)
+        internal static Task<bool> RunAsync(object owner, string name, uint length, Easing? easing, Action<double> step)
         {
             var source = new TaskCompletionSource<bool>();
             Run(owner, name, length, easing, step, aborted => source.TrySetResult(aborted));
             return source.Task;
         }
 
-        internal static void Run(VisualElement owner, string name, uint length, Easing? easing, Action<double> step, Action<bool> finished)
+        internal static void Run(object owner, string name, uint length, Easing? easing, Action<double> step, Action<bool> finished)
         {
             Dictionary<string, Action> running = s_running.GetOrCreateValue(owner);
             if (running.TryGetValue(name, out Action? abort))
                 abort();
-            IDispatcher? dispatcher = owner.Dispatcher;
-            if (length == 0 || dispatcher == null)
+            IDispatcher dispatcher = owner is BindableObject bindable ? bindable.Dispatcher : Dispatching.Dispatcher.GetForCurrentThread() ?? Dispatching.Dispatcher.Host;
+            var animatable = owner as IAnimatable;
+            void Step(double progress)
             {
-                step(1);
+                animatable?.BatchBegin();
+                step(progress);
+                animatable?.BatchCommit();
+            }
+
+            if (length == 0)
+            {
+                Step(1);
                 finished(false);
                 return;
             }
@@ -122,7 +141,7 @@ namespace Microsoft.Maui.Controls
             timer.Tick += (s, e) =>
             {
                 double progress = Math.Min(1, watch.Elapsed.TotalMilliseconds / length);
-                step(progress >= 1 ? 1 : (easing ?? Easing.Linear).Ease(progress));
+                Step(progress >= 1 ? 1 : (easing ?? Easing.Linear).Ease(progress));
                 if (progress >= 1)
                     End(false);
             };

@@ -1,5 +1,4 @@
 // Stand-in for MAUI (Microsoft.Maui.Controls): InputView, Entry, Editor and Keyboard; text is edited by the keys the host delivers.
-using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.StandIn;
 

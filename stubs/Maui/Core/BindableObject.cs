@@ -264,11 +264,5 @@ namespace Microsoft.Maui.Controls
                 property.PropertyChanged?.Invoke(this, original!, value!);
             }
         }
-
-        internal bool ApplyingBinding
-        {
-            get => applyingBinding;
-            set => applyingBinding = value;
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for MAUI Essentials (Microsoft.Maui.Devices, .ApplicationModel, .ApplicationModel.DataTransfer, .Accessibility, .Media): a phone running Android, density 1, a display size the host sets, an in-memory clipboard.
+// Stand-in for MAUI Essentials (Microsoft.Maui.Devices, .ApplicationModel, .ApplicationModel.DataTransfer, .Accessibility, .Media): a phone running Android, density 1, a display size the host sets, an in-memory clipboard, a recording launcher and screen reader.
 using Microsoft.Maui.Dispatching;
 
 namespace Microsoft.Maui.Devices
@@ -209,6 +209,38 @@ namespace Microsoft.Maui.ApplicationModel
             else
                 Dispatcher.Host.Dispatch(action);
         }
+    }
+
+    /// <summary>
+    /// Opens URIs in other apps.
+    /// </summary>
+    public interface ILauncher
+    {
+        /// <summary>Opens a URI; true if an app took it.</summary>
+        Task<bool> OpenAsync(Uri uri);
+    }
+
+    /// <summary>
+    /// The launcher; the URIs handed to it are recorded for the host.
+    /// </summary>
+    public static class Launcher
+    {
+        sealed class Recorder : ILauncher
+        {
+            public Task<bool> OpenAsync(Uri uri)
+            {
+                ArgumentNullException.ThrowIfNull(uri);
+                lock (Opened)
+                    Opened.Add(uri);
+                return Task.FromResult(true);
+            }
+        }
+
+        /// <summary>Gets the launcher.</summary>
+        public static ILauncher Default { get; } = new Recorder();
+
+        /// <summary>Gets the URIs opened so far (for the host).</summary>
+        public static List<Uri> Opened { get; } = new();
     }
 }
 

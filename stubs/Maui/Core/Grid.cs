@@ -90,6 +90,13 @@ namespace Microsoft.Maui.Controls
     /// </summary>
     public class Grid : Layout
     {
+        /// <summary>Releases the grid: its children are removed and its handler disconnected.</summary>
+        public void Dispose()
+        {
+            Children.Clear();
+            Handler?.DisconnectHandler();
+        }
+
         #region Bindable properties
 
         /// <summary>The attached row index.</summary>

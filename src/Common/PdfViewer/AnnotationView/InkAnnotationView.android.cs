@@ -5,7 +5,7 @@ namespace Syncfusion.Maui.PdfViewer
     /// <summary>
     /// Represents the view for displaying and interacting with a ink annotation.
     /// </summary>
-    internal class InkAnnotationView : InkDrawableView, IAnnotationView
+    internal partial class InkAnnotationView : InkDrawableView, IAnnotationView
     {
         #region Fields
 

@@ -12,7 +12,7 @@ using Microsoft.Maui.Controls.Shapes;
 
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class SinglePageViewContainer : HorizontalStackLayout
+    internal partial class SinglePageViewContainer : HorizontalStackLayout
     {
         private PdfDocumentManager m_documentManager;
         private AnnotationsLoader m_annotationLoader;

@@ -8,7 +8,7 @@ using Microsoft.Maui.Graphics;
 
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class ViewportManager : INotifyPropertyChanged
+    internal partial class ViewportManager : INotifyPropertyChanged
     {
         #region Fields
         /// <summary>

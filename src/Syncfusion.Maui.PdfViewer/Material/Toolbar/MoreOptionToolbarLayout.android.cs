@@ -27,6 +27,14 @@ namespace Syncfusion.Maui.PdfViewer
             this.Shadow = shadow;
             this.Padding = new Thickness(0, 8, 0, 8);
         }
+
+        /// <summary>
+        /// Lays the menu out again, e.g. after the size of its text changed.
+        /// </summary>
+        internal void Invalidate()
+        {
+            this.InvalidateMeasure();
+        }
         
         /// <summary>
         /// Initialize the theme elements.

@@ -402,7 +402,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         internal Color ControlBackgroundColor
         {
-            get => (Color)GetValue(ControlBackgroundColorProperty);
+            get => BrushToColor(GetValue(ControlBackgroundColorProperty));
         }
 
         /// <summary>
@@ -410,7 +410,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarIconIsPressedColor
         {
-            get => (Color)GetValue(MobileToolbarIconIsPressedColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarIconIsPressedColorProperty));
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarBackgroundColor
         {
-            get => (Color)GetValue(MobileToolbarBackgroundColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarBackgroundColorProperty));
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color ToastBackgroundColor
         {
-            get => (Color)GetValue(ToastBackgroundColorProperty);
+            get => BrushToColor(GetValue(ToastBackgroundColorProperty));
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarTextColor
         {
-            get => (Color)GetValue(MobileToolbarTextColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarTextColorProperty));
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarSliderActiveFillColor
         {
-            get => (Color)GetValue(MobileToolbarSliderActiveFillColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarSliderActiveFillColorProperty));
         }
 
         /// <summary>
@@ -474,7 +474,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarSliderInActiveFillColor
         {
-            get => (Color)GetValue(MobileToolbarSliderInActiveFillColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarSliderInActiveFillColorProperty));
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color MobileToolbarSliderThumbStyleColor
         {
-            get => (Color)GetValue(MobileToolbarSliderThumbStyleColorProperty);
+            get => BrushToColor(GetValue(MobileToolbarSliderThumbStyleColorProperty));
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color PageLayoutModeSelectionColor
         {
-            get => (Color)GetValue(PageLayoutModeSelectionColorProperty);
+            get => BrushToColor(GetValue(PageLayoutModeSelectionColorProperty));
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         internal Color ZoomModeSelectionColor
         {
-            get => (Color)GetValue(PageLayoutModeSelectionColorProperty);
+            get => BrushToColor(GetValue(PageLayoutModeSelectionColorProperty));
         }
 
         /// <summary>
@@ -511,7 +511,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         internal Color TooltipBackground
         {
-            get { return (Color)GetValue(TooltipBackgroundProperty); }
+            get { return BrushToColor(GetValue(TooltipBackgroundProperty)); }
         }
 
         internal Color TooltipTextColor

@@ -19,7 +19,7 @@ using Microsoft.Maui;
 
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class PdfDocumentManager : INotifyPropertyChanged
+    internal partial class PdfDocumentManager : INotifyPropertyChanged
     {
         #region Fields
 
@@ -89,7 +89,7 @@ namespace Syncfusion.Maui.PdfViewer
             set
             {
                 pageSizeMultiplier = value;
-                AnnotationConstants.PageSizeMultiplier = value;
+                AnnotationConstants.PageSizeMultiplier = (float)value;
             }
         }
 

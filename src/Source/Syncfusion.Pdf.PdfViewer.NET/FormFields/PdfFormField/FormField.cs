@@ -41,6 +41,10 @@ namespace Syncfusion.Maui.PdfViewer
         /// </summary>
         public int PageNumber { get; }
         /// <summary>
+        /// Gets the zero-based index of the page.
+        /// </summary>
+        internal int PageIndex => PageNumber - 1;
+        /// <summary>
         /// Gets a value indicating whether the form field is allows to edit the form field.
         /// </summary>
         public bool ReadOnly { get { return readOnly; } }

@@ -1131,12 +1131,8 @@ namespace Syncfusion.Maui.PdfViewer
                     if (d is SfPdfViewer pdfViewer)
                     {
                         bool isEnabled = (bool)n;
-                        var viewports = pdfViewer.ViewportManager?.GetViewports();
-
-                        foreach (var item in viewports!)
-                        {
-                            item.EnableDocumentLinkNavigation = isEnabled;
-                        }
+                        if (pdfViewer.annotationsLoader != null)
+                            pdfViewer.annotationsLoader.EnableDocumentLinkNavigation = isEnabled;
                     }
                 });
 
@@ -1155,7 +1151,8 @@ namespace Syncfusion.Maui.PdfViewer
                     if (d is SfPdfViewer pdfViewer)
                     {
                         bool isEnabled = (bool)n;
-                        pdfViewer.ViewportManager!.EnableHyperlinkNavigation = isEnabled;
+                        if (pdfViewer.annotationsLoader != null)
+                            pdfViewer.annotationsLoader.EnableHyperlinkNavigation = isEnabled;
                     }
                 });
 

@@ -768,7 +768,7 @@ namespace Syncfusion.Maui.PdfViewer
             }
         }
 
-        private void ListView_ItemTapped(object? sender, ItemTappedEventArgs e)
+        private void ListView_ItemTapped(object? sender, Syncfusion.Maui.ListView.ItemTappedEventArgs e)
         {
             //Sets the selected item as checked when the item is tapped.
             FormListItem item = (FormListItem)e.DataItem;

@@ -1,6 +1,6 @@
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class AnnotationsToolbarViewDesktop : Toolbar
+    internal partial class AnnotationsToolbarViewDesktop : Toolbar
     {
         #region Methods
 

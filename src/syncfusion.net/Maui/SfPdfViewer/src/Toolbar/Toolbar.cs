@@ -9,7 +9,7 @@ namespace Syncfusion.Maui.PdfViewer
     /// <remarks>
     /// If you wish to create your own toolbar, you can inherit from this abstract class.
     /// </remarks>
-    public abstract class Toolbar : ToolbarCollection
+    public abstract partial class Toolbar : ToolbarCollection
     {
         #region Fields
         private bool isVisible = true;

@@ -49,6 +49,11 @@ namespace Syncfusion.Maui.PdfViewer
         private SfPdfViewer pdfViewer;
 
         /// <summary>
+        /// Gets the match case menu opened from the search of this toolbar.
+        /// </summary>
+        internal MoreOptionToolbarLayout? moreMatchCaseToolbarView => this.pdfViewer?.MatchCaseToolbarLayoutMobile;
+
+        /// <summary>
         /// The current icon tapped
         /// </summary>
         private Microsoft.Maui.Controls.View iconView;

@@ -1,6 +1,6 @@
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class PrimaryToolbarViewDesktop : Toolbar
+    internal partial class PrimaryToolbarViewDesktop : Toolbar
     {
         #region Properties
 

@@ -1,6 +1,6 @@
 namespace Syncfusion.Maui.PdfViewer
 {
-    internal class StampContextMenu : Toolbar
+    internal partial class StampContextMenu : Toolbar
     {
         #region Methods
         #region Inernal Methods
