@@ -19,6 +19,9 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         {
             if (Application.Current == null)
                 new Application();
+            // Whether a dialog is open is kept process-wide: one left open on an earlier test's viewer would swallow this one's taps.
+            typeof(SfPdfViewer).Assembly.GetType("Syncfusion.Maui.PdfViewer.DialogBase")!
+                .GetProperty("IsAnyDialogOpen", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)!.SetValue(null, false);
             var viewer = new SfPdfViewer();
             Host.SetDisplaySize(1080, 1920);
             Host.Attach(new ContentPage { Content = viewer }, 1080, 1920);

@@ -179,6 +179,9 @@ namespace Syncfusion.Maui.PdfViewer
 
         /// <summary>Gets the form fields of the loaded document.</summary>
         public ReadOnlyObservableCollection<FormField> FormFields => new ReadOnlyObservableCollection<FormField>(annotationsLoader?.FormFields ?? new ObservableCollection<FormField>());
+
+        /// <summary>Gets the outline (bookmarks) of the loaded document.</summary>
+        public ReadOnlyObservableCollection<OutlineElement> DocumentOutline => new ReadOnlyObservableCollection<OutlineElement>(documentOutline ??= new ObservableCollection<OutlineElement>());
         #endregion
 
         #region Theme property wrappers

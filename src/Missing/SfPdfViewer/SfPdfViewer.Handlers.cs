@@ -186,10 +186,10 @@ namespace Syncfusion.Maui.PdfViewer
             PageCountLabelView?.SetPageNumberLabelText(PageNumber);
         }
 
-        /// <summary>Ends the editing of a free text when another annotation mode is chosen.</summary>
+        /// <summary>Ends the editing of a free text when another annotation mode is chosen (a free text just placed keeps its dialog: placing it ends the mode).</summary>
         void UpdateFreeText()
         {
-            if (freeTextDialog != null && freeTextDialog.Parent != null)
+            if (freeTextDialog != null && freeTextDialog.Parent != null && freeText?.IsNewlyAdded != true)
                 FreeTextDialog_CancelClicked(this, EventArgs.Empty);
         }
 

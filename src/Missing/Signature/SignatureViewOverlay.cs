@@ -122,7 +122,10 @@ namespace Syncfusion.Maui.PdfViewer
             drawPad = null;
             typeEntry = null;
             FieldToSign = null;
-            (Parent as Layout)?.Children.Remove(this);
+            if (Parent is SfView view)
+                view.Children.Remove(this);
+            else if (Parent is Layout layout)
+                layout.Children.Remove(this);
         }
 
         /// <summary>Releases the dialogs and the signatures.</summary>

@@ -376,6 +376,16 @@ namespace Syncfusion.Maui.PdfViewer
             internal static PageText FromPage(UglyToad.PdfPig.Content.Page page, CancellationToken token)
             {
                 var crop = page.CropBox.Bounds;
+                int rotation = ((page.Rotation.Value % 360) + 360) % 360;
+
+                // PdfPig gives the letters of a turned page as it is shown; turn them back into the page's own space.
+                UglyToad.PdfPig.Core.PdfPoint U(UglyToad.PdfPig.Core.PdfPoint p) => rotation switch
+                {
+                    90 => new UglyToad.PdfPig.Core.PdfPoint(crop.Width - p.Y, p.X),
+                    180 => new UglyToad.PdfPig.Core.PdfPoint(crop.Width - p.X, crop.Height - p.Y),
+                    270 => new UglyToad.PdfPig.Core.PdfPoint(p.Y, crop.Height - p.X),
+                    _ => p,
+                };
                 var lines = new List<List<UglyToad.PdfPig.Content.Letter>>();
                 var baselines = new List<double>();
                 foreach (var letter in page.Letters)
@@ -383,7 +393,7 @@ namespace Syncfusion.Maui.PdfViewer
                     token.ThrowIfCancellationRequested();
                     if (string.IsNullOrWhiteSpace(letter.Value))
                         continue;
-                    double baseline = letter.StartBaseLine.Y;
+                    double baseline = U(letter.StartBaseLine).Y;
                     double tolerance = Math.Max(1, Size(letter) * 0.5);
                     int lineIndex = baselines.FindIndex(b => Math.Abs(b - baseline) <= tolerance);
                     if (lineIndex < 0)
@@ -399,11 +409,11 @@ namespace Syncfusion.Maui.PdfViewer
                 var order = Enumerable.Range(0, lines.Count).OrderByDescending(i => baselines[i]).ToList();
                 for (int n = 0; n < order.Count; n++)
                 {
-                    var letters = lines[order[n]].OrderBy(l => l.StartBaseLine.X).ToList();
+                    var letters = lines[order[n]].OrderBy(l => U(l.StartBaseLine).X).ToList();
                     for (int i = 0; i < letters.Count; i++)
                     {
-                        var (left, top, right, bottom) = Box(letters[i]);
-                        bool space = i > 0 && letters[i].StartBaseLine.X - letters[i - 1].EndBaseLine.X > Size(letters[i]) * 0.15;
+                        var (left, top, right, bottom) = Box(letters[i], U);
+                        bool space = i > 0 && U(letters[i].StartBaseLine).X - U(letters[i - 1].EndBaseLine).X > Size(letters[i]) * 0.15;
                         var bounds = new RectF((float)(left - crop.Left), (float)(crop.Top - top), (float)Math.Max(right - left, 0.1), (float)Math.Max(top - bottom, 0.1));
                         text.Chars.Add(new TextGlyph(letters[i].Value, bounds, n, space));
                     }
@@ -418,13 +428,16 @@ namespace Syncfusion.Maui.PdfViewer
             /// Gets the box of a glyph in PDF user space: for horizontal text, from its start to its end on the baseline and from
             /// the descent to the ascent of its font size, so the boxes of a line join; otherwise its glyph bounds.
             /// </summary>
-            private static (double Left, double Top, double Right, double Bottom) Box(UglyToad.PdfPig.Content.Letter letter)
+            private static (double Left, double Top, double Right, double Bottom) Box(UglyToad.PdfPig.Content.Letter letter, Func<UglyToad.PdfPig.Core.PdfPoint, UglyToad.PdfPig.Core.PdfPoint> unrotate)
             {
                 double size = Size(letter);
-                if (letter.TextOrientation == UglyToad.PdfPig.Content.TextOrientation.Horizontal && letter.EndBaseLine.X > letter.StartBaseLine.X && size > 0)
-                    return (letter.StartBaseLine.X, letter.StartBaseLine.Y + (size * 0.8), letter.EndBaseLine.X, letter.StartBaseLine.Y - (size * 0.25));
-                var box = letter.BoundingBox;
-                return (box.Left, box.Top, box.Right, box.Bottom);
+                var start = unrotate(letter.StartBaseLine);
+                var end = unrotate(letter.EndBaseLine);
+                if (Math.Abs(end.Y - start.Y) < 0.001 && end.X > start.X && size > 0)
+                    return (start.X, start.Y + (size * 0.8), end.X, start.Y - (size * 0.25));
+                var a = unrotate(letter.BoundingBox.BottomLeft);
+                var b = unrotate(letter.BoundingBox.TopRight);
+                return (Math.Min(a.X, b.X), Math.Max(a.Y, b.Y), Math.Max(a.X, b.X), Math.Min(a.Y, b.Y));
             }
 
             /// <summary>Gets the client bounds of the glyphs, converted again when the page size multiplier changed.</summary>

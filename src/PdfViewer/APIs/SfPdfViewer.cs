@@ -65,7 +65,7 @@ namespace Syncfusion.Maui.PdfViewer
             {
                 if (PageLayoutMode == PageLayoutMode.Single)
                 {
-                    if (m_pageLayoutModeRequest == PageLayoutMode.Single)
+                    if (m_pageLayoutModeRequest == PageLayoutMode.Single || SinglePageViewContainer == null)
                     {
                         SwitchToSinglePageViewMode();
                         m_pageLayoutModeRequest = PageLayoutMode.Continuous;
@@ -128,6 +128,8 @@ namespace Syncfusion.Maui.PdfViewer
             // Checks whether document loading has been cancelled.
             if (m_cancellationTokenSource == null || !m_cancellationTokenSource.IsCancellationRequested)
             {
+                if (m_documentManager?.LoadedDocument != null)
+                    PopulateDocumentOutline(m_documentManager.LoadedDocument.Bookmarks);
                 // Occurs when document has been completed.
                 DocumentLoaded?.Invoke(this, EventArgs.Empty);
             }

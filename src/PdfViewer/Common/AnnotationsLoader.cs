@@ -679,7 +679,7 @@ namespace Syncfusion.Maui.PdfViewer
                     PdfAnnotation? pdfAnnotation = null;
                     if (PdfAnnotationMap != null && PdfAnnotationMap.ContainsKey(annotation))
                         pdfAnnotation = PdfAnnotationMap[annotation]; 
-                    if ((annotation.FlattenOnSave || isPrinting) && pdfAnnotation != null && loadedPage != null && this.documentManager != null && this.documentManager.LoadedDocument != null)
+                    if ((isFlattenRequiredOnSave || isPrinting) && pdfAnnotation != null && loadedPage != null && this.documentManager != null && this.documentManager.LoadedDocument != null)
                     {
                         int index = -1;
                         var source = this.documentManager.LoadedDocument.Pages[pageIndex] as PdfLoadedPage; //Source Page
@@ -1024,7 +1024,7 @@ namespace Syncfusion.Maui.PdfViewer
                                 foreach (Widget widget in formField.Widgets)
                                 {
                                     widget.PropertyChanged += Widget_PropertyChanged;
-                                    FormWidgets?.Add(widget);
+                                    if (FormWidgets != null) lock (FormWidgets) FormWidgets.Add(widget);
                                 }
                             }
                         }
@@ -1070,17 +1070,21 @@ namespace Syncfusion.Maui.PdfViewer
         internal void LoadAnnotations(PdfPageBase loadedPage, int pageNumber, CancellationToken cancellationToken = default)
         {
             // Return if annotation of the provided page number are already parsed.
-            if ((this.parsedAnnotationPageNumbers != null && this.parsedAnnotationPageNumbers.Contains(pageNumber)
-                || (this.parsingAnnotationPageNumbers != null && this.parsingAnnotationPageNumbers.Contains(pageNumber))))
-                return;
-            parsingAnnotationPageNumbers?.Add(pageNumber);
+            lock (pageWiseAnnotations)
+            {
+                if ((this.parsedAnnotationPageNumbers != null && this.parsedAnnotationPageNumbers.Contains(pageNumber)
+                    || (this.parsingAnnotationPageNumbers != null && this.parsingAnnotationPageNumbers.Contains(pageNumber))))
+                    return;
+                parsingAnnotationPageNumbers?.Add(pageNumber);
+            }
 
             List<Annotation> list = new List<Annotation>();
 
             if (this.FormWidgets != null)
             {
                 // z-index of pdf annotation is determined by no.of form widget annotations present on the page.
-                var pageAnnotationZIndex = this.FormWidgets.Where(x => x.PageIndex == (pageNumber - 1)).Count();
+                int pageAnnotationZIndex;
+                lock (this.FormWidgets) pageAnnotationZIndex = this.FormWidgets.Where(x => x.PageIndex == (pageNumber - 1)).Count();
                 var loadedAnnotations = loadedPage.Annotations;
                 foreach (PdfAnnotation annotation in loadedAnnotations)
                 {
@@ -1098,7 +1102,7 @@ namespace Syncfusion.Maui.PdfViewer
                             }
                             if (!dummy.Hidden)
                             {
-                                Annotations?.Add(dummy);
+                                lock (pageWiseAnnotations) Annotations?.Add(dummy);
                                 list.Add(dummy);
                             }
                         }
@@ -1121,7 +1125,7 @@ namespace Syncfusion.Maui.PdfViewer
                                 }
                                 if (!annot.Hidden)
                                 {
-                                    Annotations?.Add(annot);
+                                    lock (pageWiseAnnotations) Annotations?.Add(annot);
                                     list.Add(annot);
                                 }
                             }
@@ -1130,12 +1134,15 @@ namespace Syncfusion.Maui.PdfViewer
                 }
             }
 
-            if(!pageWiseAnnotations.ContainsKey(pageNumber))
+            lock (pageWiseAnnotations)
             {
-                pageWiseAnnotations[pageNumber] = list;
+                if(!pageWiseAnnotations.ContainsKey(pageNumber))
+                {
+                    pageWiseAnnotations[pageNumber] = list;
+                }
+                parsedAnnotationPageNumbers?.Add(pageNumber);
+                parsingAnnotationPageNumbers?.Remove(pageNumber);
             }
-            parsedAnnotationPageNumbers?.Add(pageNumber);
-            parsingAnnotationPageNumbers?.Remove(pageNumber);
         }
         /// <summary>
         /// The method to get custom bookmarks.
@@ -1744,7 +1751,8 @@ namespace Syncfusion.Maui.PdfViewer
         {
             if (FormWidgets != null)
             {
-                var widgets = this.FormWidgets?.ToArray();
+                Widget[]? widgets;
+                lock (this.FormWidgets) widgets = this.FormWidgets?.ToArray();
                 if (widgets != null)
                 {
                     var pageWidgets = widgets.Where(x => x.PageIndex == (page.PageNumber - 1));

@@ -626,7 +626,7 @@ namespace Syncfusion.Maui.PdfViewer
                         pdfAnnotation.AnnotationFlags = PdfAnnotationFlags.Print;
                 }
 
-                if (pdfAnnotation is not PdfLoadedAnnotation)
+                if (pdfAnnotation is not PdfLoadedAnnotation || !page.Annotations.Contains(pdfAnnotation))
                 {
                     page.Annotations.Add(pdfAnnotation);
                 }

@@ -61,7 +61,7 @@ namespace Syncfusion.Maui.PdfToImageConverter
         /// </summary>
         public Task<Stream?> ConvertAsync(int pageIndex, Size size, float scale, CancellationToken cancellationToken = default)
         {
-            return Task.Run(() => cancellationToken.IsCancellationRequested ? null : Convert(pageIndex, size, scale), cancellationToken);
+            return Task.Run(() => cancellationToken.IsCancellationRequested ? null : Convert(pageIndex, size, scale));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Syncfusion.Maui.PdfToImageConverter
         /// </summary>
         public Task<Stream?> ConvertAsync(int pageIndex, Rect region, float scale, CancellationToken cancellationToken = default)
         {
-            return Task.Run(() => cancellationToken.IsCancellationRequested ? null : Convert(pageIndex, region, scale), cancellationToken);
+            return Task.Run(() => cancellationToken.IsCancellationRequested ? null : Convert(pageIndex, region, scale));
         }
 
         /// <summary>

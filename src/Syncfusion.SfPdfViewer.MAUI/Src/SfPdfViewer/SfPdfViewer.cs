@@ -291,8 +291,8 @@ namespace Syncfusion.Maui.PdfViewer
                 if (annotationsLoader != null)
                 {
                     annotationsLoader.FormFieldPropertyChanged -= AnnotationsLoader_FormFieldPropertyChanged;
-                    annotationsLoader.ImportFormData(stream, dataFormat, continueImportOnError, cancellationToken);
-                    annotationsLoader.FormFieldPropertyChanged += AnnotationsLoader_FormFieldPropertyChanged;
+                    try { annotationsLoader.ImportFormData(stream, dataFormat, continueImportOnError, cancellationToken); }
+                    finally { annotationsLoader.FormFieldPropertyChanged += AnnotationsLoader_FormFieldPropertyChanged; }
                 }
                 foreach (var change in changes)
                 {

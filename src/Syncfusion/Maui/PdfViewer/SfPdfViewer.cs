@@ -501,7 +501,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         void OnGoToPageCommand(object destinationPage)
         {
-            bool success = int.TryParse(destinationPage.ToString(), out int pageNumber);
+            bool success = int.TryParse(destinationPage?.ToString(), out int pageNumber);
             if (success)
             {
                 GoToPage(pageNumber);

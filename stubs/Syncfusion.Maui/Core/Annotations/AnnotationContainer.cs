@@ -145,7 +145,7 @@ namespace Syncfusion.Maui.Core.Annotations
         /// <summary>Gets the width to height ratio kept while resizing (1 keeps none).</summary>
         internal virtual float SelectedAnnotationAspectRatio => 1;
 
-        /// <summary>Selects the view, deselecting the previous one; raises AnnotationViewSelected when asked.</summary>
+        /// <summary>Selects the view, deselecting the previous one, and raises AnnotationViewSelected (by tap or by code alike, as deselection does).</summary>
         public void Select(InteractiveGraphicsView view, bool raiseEvent)
         {
             if (this.SelectedAnnotationView == view)
@@ -155,8 +155,7 @@ namespace Syncfusion.Maui.Core.Annotations
             this.SelectedAnnotationView = view;
             view.IsSelected = true;
             view.InvalidateDrawable();
-            if (raiseEvent)
-                this.AnnotationViewSelected?.Invoke(this, new AnnotationViewEventArgs(view));
+            this.AnnotationViewSelected?.Invoke(this, new AnnotationViewEventArgs(view));
         }
 
         /// <summary>Deselects the view and raises AnnotationViewDeselected.</summary>

@@ -309,7 +309,7 @@ namespace Syncfusion.Maui.Core.Annotations
         /// <summary>
         /// Builds the shape from a drag (container coordinates): the press fixes the start, moves update the end
         /// (and ShapeBounds, LinePoints or the last polyline point), the release ends it and raises ShapeCompleted.
-        /// For polylines and polygons each press adds a point.
+        /// For polylines and polygons each press adds a point (a first press released where it began counts once).
         /// </summary>
         public void ProcessTouch(PointerActions action, PointF point)
         {
@@ -335,6 +335,8 @@ namespace Syncfusion.Maui.Core.Annotations
                 case PointerActions.Released when this.dragStart.HasValue:
                     if (isPoly)
                         this.PolylinePoints[^1] = point;
+                    if (isPoly && this.PolylinePoints.Count == 2 && this.PolylinePoints[0] == point)
+                        this.PolylinePoints.RemoveAt(1);
                     this.Update(this.dragStart.Value, point);
                     this.dragStart = null;
                     this.ShapeCompleted?.Invoke(this, EventArgs.Empty);
@@ -412,7 +414,7 @@ namespace Syncfusion.Maui.Core.Annotations
                             path.LineTo(p);
                     }
 
-                    if (this.ShapeType == ShapeType.Polygon)
+                    if (this.ShapeType == ShapeType.Polygon && path.Count > 1)
                     {
                         path.Close();
                         canvas.FillPath(path);

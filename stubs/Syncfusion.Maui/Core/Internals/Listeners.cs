@@ -270,9 +270,21 @@ namespace Syncfusion.Maui.Core.Internals
                 root = parent;
             }
 
-            var path = HitPath(root, point);
-            if (!path.Exists(step => step.View == target))
-                path = HitPath(target, input.Position);
+            List<(View View, Point Point)> path;
+            if (input.Kind is not HostInputKind.Pressed && captured.TryGetValue(input.PointerId, out var views) && (views[0] == root || views[0] == target))
+                path = PathThrough(views, views[0] == root ? point : input.Position);
+            else
+            {
+                path = HitPath(root, point);
+                if (!path.Exists(step => step.View == target))
+                    path = HitPath(target, input.Position);
+            }
+
+            // As on the platform, the views a pointer went down on receive its moves and its release.
+            if (input.Kind == HostInputKind.Pressed)
+                captured[input.PointerId] = path.ConvertAll(step => step.View);
+            else if (input.Kind is HostInputKind.Released or HostInputKind.Cancelled)
+                captured.Remove(input.PointerId);
 
             bool handled = false;
             for (int i = path.Count - 1; i >= 0; i--)
@@ -282,6 +294,27 @@ namespace Syncfusion.Maui.Core.Internals
             }
 
             return handled;
+        }
+
+        static readonly Dictionary<long, List<View>> captured = new Dictionary<long, List<View>>();
+
+        static List<(View View, Point Point)> PathThrough(List<View> views, Point local)
+        {
+            var path = new List<(View View, Point Point)>();
+            double scale = 1;
+            for (int i = 0; i < views.Count; i++)
+            {
+                path.Add((views[i], new Point(local.X * scale, local.Y * scale)));
+                if (i + 1 < views.Count)
+                {
+                    var offset = ScrollOffset(views[i]);
+                    var child = views[i + 1];
+                    local = ToChild(child, new Point(local.X + offset.X, local.Y + offset.Y));
+                    scale *= child.Scale == 0 ? 1 : child.Scale;
+                }
+            }
+
+            return path;
         }
 
         static List<(View View, Point Point)> HitPath(View root, Point local)

@@ -133,8 +133,15 @@ namespace Syncfusion.Maui.Core.Internals
         /// <summary>Gets or sets the scrollable size; when null the content's size is used.</summary>
         public Size? ExtentSize { get; set; }
 
-        /// <summary>Gets the scrollable size of the content.</summary>
-        public Size ContentSize => this.ExtentSize ?? this.content?.Bounds.Size ?? Size.Zero;
+        /// <summary>Gets the size of the area the content is laid out in: its extent, at least the view's size (smaller content is centred).</summary>
+        public Size ContentSize
+        {
+            get
+            {
+                var extent = this.ExtentSize ?? this.content?.Bounds.Size ?? Size.Zero;
+                return new Size(Math.Max(extent.Width, this.Width), Math.Max(extent.Height, this.Height));
+            }
+        }
 
         /// <summary>Gets or sets whether zooming is allowed.</summary>
         public bool AllowZoom { get; set; }

@@ -901,7 +901,10 @@ namespace Syncfusion.Maui.PdfViewer
         propertyChanged: (d, o, n) =>
         {
             if (d is SfPdfViewer viewer)
+            {
                 viewer.ViewportManager.MinimumZoomLevel = (float)n;
+                if (viewer.ScrollView != null) viewer.ScrollView.MinZoomFactor = (float)n;
+            }
         });
 
         /// <summary>
@@ -919,6 +922,7 @@ namespace Syncfusion.Maui.PdfViewer
             if (d is SfPdfViewer viewer)
             {
                 viewer.ViewportManager.MaximumZoomLevel = (float)n;
+                if (viewer.ScrollView != null) viewer.ScrollView.MaxZoomFactor = (float)n;
             }
         });
 
@@ -984,7 +988,7 @@ namespace Syncfusion.Maui.PdfViewer
                             /// aware that this method will be called again after DocumentSource is applied
                             /// by the XAML parser
                             ///
-                            if (viewer.IsDocumentLoaded && viewer.m_isAsynchronousLoadRequest != true)
+                            if (viewer.m_isControlLoaded && viewer.m_isAsynchronousLoadRequest != true)
                             {
                                 viewer.LoadDocumentAsync(viewer.DocumentSource);
                             }
@@ -1200,6 +1204,7 @@ namespace Syncfusion.Maui.PdfViewer
 				null,
                 propertyChanged: (d, o, n) =>
                 {
+                    if (d is SfPdfViewer viewer && viewer.m_textInfoManager != null) viewer.m_textInfoManager.EnableTextSelection = (bool)n;
                 });
 
         /// <summary>
