@@ -1078,6 +1078,8 @@ namespace Syncfusion.Maui.PdfViewer
                 parsingAnnotationPageNumbers?.Add(pageNumber);
             }
 
+            try
+            {
             List<Annotation> list = new List<Annotation>();
 
             if (this.FormWidgets != null)
@@ -1143,6 +1145,12 @@ namespace Syncfusion.Maui.PdfViewer
                 parsedAnnotationPageNumbers?.Add(pageNumber);
                 parsingAnnotationPageNumbers?.Remove(pageNumber);
             }
+            }
+            finally
+            {
+                // A page whose parsing was cancelled or failed is no longer being parsed, so nothing waits on it for ever.
+                lock (pageWiseAnnotations) parsingAnnotationPageNumbers?.Remove(pageNumber);
+            }
         }
         /// <summary>
         /// The method to get custom bookmarks.
@@ -1205,7 +1213,7 @@ namespace Syncfusion.Maui.PdfViewer
             while (!isParsed)
             {
                 if (this.parsedAnnotationPageNumbers != null)
-                    isParsed = this.parsedAnnotationPageNumbers.Contains(pageNumber);
+                    lock (pageWiseAnnotations) isParsed = this.parsedAnnotationPageNumbers.Contains(pageNumber) || this.parsingAnnotationPageNumbers?.Contains(pageNumber) != true;
             }
         }
 
