@@ -42,6 +42,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// Flag indicates whether any annotation or form field has to be flattened on save.
         /// </summary>
         bool isFlattenRequiredOnSave = false;
+        readonly object annotationParsingLock = new object();
 
         /// <summary>
         /// Holds all removed <see cref="PdfAnnotation"/>s.
@@ -882,6 +883,7 @@ namespace Syncfusion.Maui.PdfViewer
         internal List<Annotation> ImportAndGetAnnotations(Stream stream, AnnotationDataFormat dataFormat, CancellationToken cancellationToken)
         {
             var newAnnotations = new List<Annotation>();
+            this.documentManager?.WaitForAnnotationLoading();
             this.documentManager?.LoadedDocument?.ImportAnnotations(stream, dataFormat);
 
             var count = this.documentManager?.LoadedDocument?.Pages?.Count;
@@ -1080,6 +1082,8 @@ namespace Syncfusion.Maui.PdfViewer
 
             try
             {
+            lock (annotationParsingLock)
+            {
             List<Annotation> list = new List<Annotation>();
 
             if (this.FormWidgets != null)
@@ -1146,6 +1150,7 @@ namespace Syncfusion.Maui.PdfViewer
                 parsingAnnotationPageNumbers?.Remove(pageNumber);
             }
             }
+            }
             finally
             {
                 // A page whose parsing was cancelled or failed is no longer being parsed, so nothing waits on it for ever.
@@ -1196,7 +1201,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// <param name="pdf"><see cref="PdfAnnotation"/> instance.</param>
         internal void MapAnnotationToPdfAnnotation(Annotation maui, PdfAnnotation pdf)
         {
-            PdfAnnotationMap?.Add(maui, pdf);
+            lock (annotationParsingLock) PdfAnnotationMap?.Add(maui, pdf);
         }
 
         #endregion
