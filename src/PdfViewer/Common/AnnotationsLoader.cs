@@ -1108,7 +1108,7 @@ namespace Syncfusion.Maui.PdfViewer
                             }
                             if (!dummy.Hidden)
                             {
-                                lock (pageWiseAnnotations) Annotations?.Add(dummy);
+                                Annotations?.Add(dummy);
                                 list.Add(dummy);
                             }
                         }
@@ -1131,7 +1131,7 @@ namespace Syncfusion.Maui.PdfViewer
                                 }
                                 if (!annot.Hidden)
                                 {
-                                    lock (pageWiseAnnotations) Annotations?.Add(annot);
+                                    Annotations?.Add(annot);
                                     list.Add(annot);
                                 }
                             }
