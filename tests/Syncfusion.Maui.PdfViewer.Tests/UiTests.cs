@@ -265,6 +265,25 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void TheScrollHeadFollowsTheDocumentAndIsDraggedFromThere()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(3));
+            viewer.ScrollToOffset(0, viewer.ExtentHeight);
+            Settle();
+            var head = Find<View>(viewer, "ScrollHeadView")!;
+            Assert.Equal(((View)head.Parent).Height - head.Height, head.TranslationY, 0);
+
+            double end = viewer.VerticalOffset!.Value;
+            var at = new Point(head.Width / 2, head.Height / 2);
+            Host.Deliver(head, new HostInput { Kind = HostInputKind.Pressed, Position = at });
+            Host.Deliver(head, new HostInput { Kind = HostInputKind.Moved, Position = new Point(at.X, at.Y - 100) });
+            Host.Deliver(head, new HostInput { Kind = HostInputKind.Released, Position = new Point(at.X, at.Y - 100) });
+            Settle();
+            Assert.InRange(viewer.VerticalOffset!.Value, end / 2, end - 1);
+            Assert.NotEqual(1, viewer.PageNumber);
+        }
+
+        [Fact]
         public void TheSearchItemOpensTheSearchToolbarThatFindsText()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(3));

@@ -45,11 +45,13 @@ namespace Syncfusion.Maui.PdfViewer
                 LoadDocumentAsync(DocumentSource, m_password, flattenOptions);
         }
 
-        /// <summary>Keeps the extent of the document in step with the scroll view.</summary>
+        /// <summary>Keeps the extent of the document and the scroll head in step with the scroll view.</summary>
         void OnScrollViewPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(SfInteractiveScrollViewExt.ExtentSize) || e.PropertyName == nameof(SfInteractiveScrollViewExt.ZoomFactor))
                 UpdateExtentDimensions();
+            else if (e.PropertyName == nameof(SfInteractiveScrollViewExt.ScrollY) && ScrollView != null)
+                ScrollHeadView?.TranslateYTo(ScrollView.ScrollYProportion);
         }
 
         /// <summary>Takes the zoom factor of the continuous page layout once a zoom completes.</summary>
