@@ -284,6 +284,34 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void DoubleTappingThePagesZoomsInAndOutAndTheZoomModeItemFitsThemBack()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(3));
+            var scrollView = Find<Syncfusion.Maui.Core.Internals.SfInteractiveScrollView>(viewer, "SfInteractiveScrollView")!;
+            double width = viewer.ExtentWidth;
+            bool ZoomModeShown() => Descendants(viewer).OfType<SfToolbar>().Where(Shown).SelectMany(t => t.Items).Any(i => i.Name == "ZoomMode" && Shown(i.View!));
+            void DoubleTap()
+            {
+                Host.Deliver(scrollView, new HostInput { Kind = HostInputKind.DoubleTap, Position = new Point(300, 400) });
+                Settle();
+            }
+
+            Assert.False(ZoomModeShown());
+            DoubleTap();
+            Assert.Equal(2, viewer.ZoomFactor, 3);
+            Assert.Equal(width * 2, viewer.ExtentWidth, 0);
+            Assert.True(ZoomModeShown());
+            DoubleTap();
+            Assert.Equal(1, viewer.ZoomFactor, 3);
+
+            DoubleTap();
+            TapToolbarItem(viewer, "ZoomMode");
+            TapToolbarItem(viewer, "FitToWidth");
+            Assert.Equal(1, viewer.ZoomFactor, 3);
+            Assert.False(ZoomModeShown());
+        }
+
+        [Fact]
         public void TheSearchItemOpensTheSearchToolbarThatFindsText()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(3));

@@ -326,23 +326,6 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
-        public void DoubleTappingThePagesZoomsInAndOut()
-        {
-            var viewer = TestHost.LoadViewer(TestHost.Pdf(3));
-            var scrollView = Find<Syncfusion.Maui.Core.Internals.SfInteractiveScrollView>(viewer)!;
-            double width = viewer.ExtentWidth;
-
-            Host.Deliver(scrollView, new HostInput { Kind = HostInputKind.DoubleTap, Position = new Point(300, 400) });
-            Settle();
-            Assert.Equal(2, viewer.ZoomFactor, 3);
-            Assert.Equal(width * 2, viewer.ExtentWidth, 0);
-
-            Host.Deliver(scrollView, new HostInput { Kind = HostInputKind.DoubleTap, Position = new Point(300, 400) });
-            Settle();
-            Assert.Equal(1, viewer.ZoomFactor, 3);
-        }
-
-        [Fact]
         public void ZoomFactorIsKeptWithinMinAndMax()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(3));

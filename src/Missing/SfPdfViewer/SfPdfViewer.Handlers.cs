@@ -54,15 +54,17 @@ namespace Syncfusion.Maui.PdfViewer
                 ScrollHeadView?.TranslateYTo(ScrollView.ScrollYProportion);
         }
 
-        /// <summary>Takes the zoom factor of the continuous page layout once a zoom completes.</summary>
+        /// <summary>Takes the zoom factor of the continuous page layout once a zoom completes, and offers the zoom modes again after a zoom away from them.</summary>
         void OnZoomChangingCompleted(object? sender, EventArgs e)
         {
             if (ScrollView != null && PageLayoutMode == PageLayoutMode.Continuous && ZoomFactor != ScrollView.ZoomFactor)
                 ZoomFactor = ScrollView.ZoomFactor;
             UpdateExtentDimensions();
+            if (ZoomMode == ZoomMode.Default && TopToolbarMobile?.ZoomView?.View != null)
+                TopToolbarMobile.ZoomView.View.IsVisible = true;
         }
 
-        /// <summary>Takes the current page number and zoom factor from the viewport.</summary>
+        /// <summary>Takes the current page number and zoom factor from the viewport; a zoom of the user's leaves the zoom mode.</summary>
         void OnViewportPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
             if (m_viewportManager == null)
@@ -73,7 +75,10 @@ namespace Syncfusion.Maui.PdfViewer
                 RefreshPageCommandCanExecutes();
             }
             else if (e.PropertyName == nameof(ViewportManager.ZoomFactor) && ZoomFactor != m_viewportManager.ZoomFactor && !IsZoomModeChanging)
+            {
                 ZoomFactor = m_viewportManager.ZoomFactor;
+                ZoomMode = ZoomMode.Default;
+            }
         }
 
         /// <summary>Takes the page count from the document.</summary>
