@@ -295,6 +295,34 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void TheEditToolbarOfASelectedSquareSetsItsOpacityAndThicknessAndDeletesIt()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
+            var square = new SquareAnnotation(new RectF(100, 100, 80, 60), 1);
+            viewer.AddAnnotation(square);
+            Settle();
+            TapPage(viewer, 140, 130);
+            Assert.True(square.IsSelected);
+            void Slide(double fraction)
+            {
+                var slider = Find<Syncfusion.Maui.Sliders.SfSlider>(viewer, "SfSlider")!;
+                foreach (var kind in new[] { HostInputKind.Pressed, HostInputKind.Moved, HostInputKind.Released })
+                    Host.Deliver(slider, new HostInput { Kind = kind, Position = new Point(slider.Width * fraction, slider.Height / 2) });
+                Settle();
+            }
+
+            TapToolbarItem(viewer, "Opacity");
+            Slide(0.5);
+            Assert.Equal(0.5f, square.Opacity, 0.01f);
+            TapToolbarItem(viewer, "Opacity");
+            TapToolbarItem(viewer, "Thickness");
+            Slide(0.5);
+            Assert.Equal(10.5f, square.BorderWidth, 0.01f);
+            TapToolbarItem(viewer, "Delete");
+            Assert.Empty(viewer.Annotations);
+        }
+
+        [Fact]
         public void ThePrintItemOfTheMoreMenuPrintsTheDocument()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(2));

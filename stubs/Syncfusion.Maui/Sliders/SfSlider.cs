@@ -129,6 +129,14 @@ namespace Syncfusion.Maui.Sliders
             return handled;
         }
 
+        /// <summary>
+        /// A slider wants the width it is offered (a default track length when unbounded) and the height of its thumb overlay.
+        /// </summary>
+        protected override Size MeasureContent(double widthConstraint, double heightConstraint)
+        {
+            return new Size(double.IsInfinity(widthConstraint) ? 200 : widthConstraint, Math.Min(2 * this.ThumbOverlayStyle.Radius, heightConstraint));
+        }
+
         /// <inheritdoc/>
         protected override void OnDraw(ICanvas canvas, RectF dirtyRect)
         {

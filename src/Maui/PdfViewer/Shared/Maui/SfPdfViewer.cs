@@ -236,7 +236,8 @@ namespace Syncfusion.Maui.PdfViewer
 
                     }
                 }
-                else if (e != null)
+
+                if (e != null)
                 {
                     if (e.OverlayToolbar != null)
                     {
@@ -268,12 +269,12 @@ namespace Syncfusion.Maui.PdfViewer
                                 VisibleOrInVisibleBorderStyleIcon(annotationToolbar);
                             }
 
-                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "DeleteButton")?.View is View dbv)
+                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "Delete")?.View is View dbv)
                             {
                                 dbv.IsVisible = true;
                             }
 
-                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "OpacityButton")?.View is View obv)
+                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "Opacity")?.View is View obv)
                             {
                                 obv.IsVisible = true;
                             }
@@ -285,12 +286,12 @@ namespace Syncfusion.Maui.PdfViewer
                                 rbv.IsVisible = false;
                             }
 
-                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "DeleteButton")?.View is View dbv)
+                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "Delete")?.View is View dbv)
                             {
                                 dbv.IsVisible = false;
                             }
 
-                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "OpacityButton")?.View is View obv)
+                            if (e?.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "Opacity")?.View is View obv)
                             {
                                 obv.IsVisible = false;
                             }
