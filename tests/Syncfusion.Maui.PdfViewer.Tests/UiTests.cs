@@ -323,6 +323,20 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void ChoosingStickyNoteShowsItsToastOverThePagesAndATapThroughItAddsTheNote()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
+            TapToolbarItem(viewer, "StickyNote");
+            var toast = Descendants(viewer).OfType<Border>().Single(b => b.AutomationId == "toast");
+            Assert.True(toast.Opacity > 0);
+            Assert.Equal("Tap to add a sticky note", Assert.IsType<Label>(toast.Content).Text);
+
+            Host.Deliver(viewer, new HostInput { Kind = HostInputKind.Tap, Position = toast.Bounds.Center });
+            Settle();
+            Assert.Single(viewer.Annotations.OfType<StickyNoteAnnotation>());
+        }
+
+        [Fact]
         public void ThePrintItemOfTheMoreMenuPrintsTheDocument()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(2));

@@ -550,11 +550,13 @@ namespace Syncfusion.Maui.PdfViewer
 
 #if MACIOS || ANDROID
             toast.Content = this.toastText;
+            toast.InputTransparent = true;
 #else
             this.toast.Content = this.toastText;
             this.toast.ZIndex = this.FloatingLayout.ZIndex;
             this.toast.InputTransparent = this.FloatingLayout.InputTransparent;
 #endif
+            this.Children.Add(this.toast);
         }
 
         private void AnnotationsLoader_PageTapped(object? sender, EventArgs e)
