@@ -300,6 +300,17 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void AFreeTextModalViewHandlerThatCancelsKeepsTheBuiltInDialogClosed()
+        {
+            var viewer = Load(TestHost.Pdf(2));
+            viewer.FreeTextModalViewAppearing += (s, e) => e.Cancel = true;
+
+            SetMode(viewer, AnnotationMode.FreeText);
+            Input(viewer, HostInputKind.Tap, 150, 300);
+            Assert.DoesNotContain(Descendants(viewer), e => e.GetType().Name == "FreeTextDialog");
+        }
+
+        [Fact]
         public void AStickyNoteTappedOnThePageTakesTheTextOfItsDialog()
         {
             var viewer = Load(TestHost.Pdf(2));

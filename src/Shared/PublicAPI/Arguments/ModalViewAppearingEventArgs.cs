@@ -8,10 +8,10 @@ public class ModalViewAppearingEventArgs
     private bool cancel;
 
     /// <summary>
-    /// Gets a value indicating whether to cancel the event.
+    /// Gets or sets a value indicating whether to cancel the event.
     /// </summary>
     /// <value>A bool value.</value>
-    public bool Cancel { get => cancel; }
+    public bool Cancel { get => cancel; set => cancel = value; }
 
     internal ModalViewAppearingEventArgs()
     {
