@@ -268,6 +268,8 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             var viewer = Load(FormPdf());
             var focused = new List<FormField>();
             viewer.FormFieldFocusChanged += (s, e) => focused.Add(e.FormField);
+            var changed = new List<(string, object?, object?)>();
+            viewer.FormFieldValueChanged += (s, e) => changed.Add((e.FormField.Name, e.OldValue, e.NewValue));
             TapField(viewer, "name");
             var entry = Tree(WidgetView(viewer, "name")).OfType<Entry>().Single();
 
@@ -276,6 +278,7 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             Host.Pump(TimeSpan.FromSeconds(1));
 
             Assert.Equal("Bo", Field<TextFormField>(viewer, "name").Text);
+            Assert.Equal(("name", (object?)"Ann", (object?)"Bo"), Assert.Single(changed));
             Assert.Equal(new[] { Field<TextFormField>(viewer, "name"), Field<TextFormField>(viewer, "name") }, focused);
         }
 

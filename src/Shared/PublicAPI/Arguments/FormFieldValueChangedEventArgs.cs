@@ -15,6 +15,21 @@ public class FormFieldValueChangedEventArgs : EventArgs
     
     private readonly object? newValue;
     
+    /// <summary>
+    /// Gets the form field whose value changed.
+    /// </summary>
+    public FormField FormField => formField;
+
+    /// <summary>
+    /// Gets the value of the form field before the change.
+    /// </summary>
+    public object? OldValue => oldValue;
+
+    /// <summary>
+    /// Gets the value of the form field after the change.
+    /// </summary>
+    public object? NewValue => newValue;
+
     internal FormFieldValueChangedEventArgs(FormField formField, object? oldValue, object? newValue)
     {
         this.formField = formField;
