@@ -342,6 +342,48 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void TheEditToolbarOfASelectedSquareSetsItsOpacityAndThicknessAndDeletesIt()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
+            var square = new SquareAnnotation(new RectF(100, 100, 80, 60), 1);
+            viewer.AddAnnotation(square);
+            Settle();
+            TapPage(viewer, 140, 130);
+            Assert.True(square.IsSelected);
+            void Slide(double fraction)
+            {
+                var slider = Find<Syncfusion.Maui.Sliders.SfSlider>(viewer, "SfSlider")!;
+                foreach (var kind in new[] { HostInputKind.Pressed, HostInputKind.Moved, HostInputKind.Released })
+                    Host.Deliver(slider, new HostInput { Kind = kind, Position = new Point(slider.Width * fraction, slider.Height / 2) });
+                Settle();
+            }
+
+            TapToolbarItem(viewer, "Opacity");
+            Slide(0.5);
+            Assert.Equal(0.5f, square.Opacity, 0.01f);
+            TapToolbarItem(viewer, "Opacity");
+            TapToolbarItem(viewer, "Thickness");
+            Slide(0.5);
+            Assert.Equal(10.5f, square.BorderWidth, 0.01f);
+            TapToolbarItem(viewer, "Delete");
+            Assert.Empty(viewer.Annotations);
+        }
+
+        [Fact]
+        public void ChoosingStickyNoteShowsItsToastOverThePagesAndATapThroughItAddsTheNote()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
+            TapToolbarItem(viewer, "StickyNote");
+            var toast = Descendants(viewer).OfType<Border>().Single(b => b.AutomationId == "toast");
+            Assert.True(toast.Opacity > 0);
+            Assert.Equal("Tap to add a sticky note", Assert.IsType<Label>(toast.Content).Text);
+
+            Host.Deliver(viewer, new HostInput { Kind = HostInputKind.Tap, Position = toast.Bounds.Center });
+            Settle();
+            Assert.Single(viewer.Annotations.OfType<StickyNoteAnnotation>());
+        }
+
+        [Fact]
         public void ThePrintItemOfTheMoreMenuPrintsTheDocument()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
