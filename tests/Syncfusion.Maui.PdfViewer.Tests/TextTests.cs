@@ -20,12 +20,19 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         /// <summary>Delivers input to the viewer at a point of a page, given in PDF points from the page's top-left corner.</summary>
         static void Deliver(SfPdfViewer viewer, HostInputKind kind, double x, double y, int page = 1)
         {
-            var point = viewer.ConvertPagePointToClientPoint(new Point(x, y), page);
-            var container = (VisualElement)Descendants(viewer).First(e => e.GetType().Name == "ScrollableViewContainer");
-            for (var e = container; e != viewer && e != null; e = e.Parent as VisualElement)
-                point = new Point(point.X + e.X, point.Y + e.Y);
+            // Client points are relative to the pages' scroll view on screen (in the single page layout, the current page's).
+            var scrollView = Descendants(viewer).OfType<Syncfusion.Maui.Core.Internals.SfInteractiveScrollView>().First(s => ToViewer(viewer, s, Point.Zero).X == 0);
+            var point = ToViewer(viewer, scrollView, viewer.ConvertPagePointToClientPoint(new Point(x, y), page));
             Host.Deliver(viewer, new HostInput { Kind = kind, Position = point, PointerId = 1 });
             Host.Pump(TimeSpan.FromMilliseconds(300));
+        }
+
+        /// <summary>Maps a point of an element inside the viewer to the viewer, through the bounds and translations on the way.</summary>
+        static Point ToViewer(SfPdfViewer viewer, VisualElement element, Point point)
+        {
+            for (var e = element; e != viewer && e != null; e = e.Parent as VisualElement)
+                point = new Point(point.X + e.X + e.TranslationX, point.Y + e.Y + e.TranslationY);
+            return point;
         }
 
         /// <summary>Presses the item of the text selection context menu with the given text.</summary>
@@ -33,8 +40,9 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         {
             var menu = Descendants(viewer).First(e => e.GetType().Name == "TextSelectionContextMenu");
             var item = Descendants(menu).OfType<Label>().First(l => l.Text == text);
-            Host.Deliver(item, new HostInput { Kind = HostInputKind.Pressed, Position = new Point(5, 5) });
-            Host.Deliver(item, new HostInput { Kind = HostInputKind.Released, Position = new Point(5, 5) });
+            var centre = new Point(item.Width / 2, item.Height / 2);
+            Host.Deliver(item, new HostInput { Kind = HostInputKind.Pressed, Position = centre });
+            Host.Deliver(item, new HostInput { Kind = HostInputKind.Released, Position = centre });
             Host.Pump(TimeSpan.FromMilliseconds(300));
         }
 
@@ -100,20 +108,46 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         [Fact]
         public async Task LongPressSelectsAWordThatCopyPutsOnTheClipboard()
         {
-            var viewer = LoadSelectable(TestHost.Pdf(1));
+            var viewer = LoadSelectable(TestHost.Pdf(3));
             TextSelectionChangedEventArgs? selection = null;
             viewer.TextSelectionChanged += (s, e) => selection = e;
+            viewer.GoToPage(2);
+            Assert.True(Host.WaitFor(() => viewer.PageNumber == 2, TestHost.Timeout));
+            Host.Pump(TimeSpan.FromMilliseconds(300));
 
-            Deliver(viewer, HostInputKind.LongPress, 85, 138);
+            Deliver(viewer, HostInputKind.LongPress, 112, 138, 2);
 
             Assert.NotNull(selection);
             var line = Assert.Single(selection!.SelectedTextLineBounds);
-            Assert.InRange(line.X, 71, 73);
-            Assert.InRange(line.X + line.Width, 100, 110);
+            Assert.InRange(line.X, 107, 110);
+            Assert.InRange(line.X + line.Width, 115, 118);
             Assert.InRange(line.Y, 125, 135);
             await Clipboard.SetTextAsync(null);
             PressMenuItem(viewer, "Copy");
-            Assert.Equal("Page", await Clipboard.GetTextAsync());
+            Assert.Equal("2", await Clipboard.GetTextAsync());
+        }
+
+        [Fact]
+        public async Task InSinglePageLayoutTheShownPageIsTappedAndSelected()
+        {
+            var viewer = LoadSelectable(TestHost.Pdf(3));
+            viewer.PageLayoutMode = PageLayoutMode.Single;
+            GestureEventArgs? tapped = null;
+            viewer.Tapped += (s, e) => tapped = e;
+            foreach (int page in new[] { 1, 2, 3 })
+            {
+                viewer.GoToPage(page);
+                Assert.True(Host.WaitFor(() => viewer.PageNumber == page, TestHost.Timeout));
+                Assert.True(Host.WaitFor(() => Descendants(viewer).OfType<View>().Count(e => e.GetType().Name == "PdfPageContentView" && e.Height > 0) == 3, TestHost.Timeout));
+                Host.Pump(TimeSpan.FromMilliseconds(300));
+
+                Deliver(viewer, HostInputKind.Tap, 300, 500, page);
+                Assert.Equal(page, tapped?.PageNumber);
+                Deliver(viewer, HostInputKind.LongPress, 112, 138, page);
+                await Clipboard.SetTextAsync(null);
+                PressMenuItem(viewer, "Copy");
+                Assert.Equal($"{page}", await Clipboard.GetTextAsync());
+            }
         }
 
         [Fact]

@@ -355,7 +355,7 @@ namespace Microsoft.Maui.Controls
             double w = Math.Max(0, widthConstraint - margin.HorizontalThickness);
             double h = Math.Max(0, heightConstraint - margin.VerticalThickness);
             double wr = WidthRequest, hr = HeightRequest;
-            Size measured = MeasureOverride(wr >= 0 ? Math.Min(w, wr) : w, hr >= 0 ? Math.Min(h, hr) : h);
+            Size measured = MeasureOverride(wr >= 0 ? wr : w, hr >= 0 ? hr : h);
             double width = Resolve(w, wr, measured.Width, MaximumWidthRequest);
             double height = Resolve(h, hr, measured.Height, double.PositiveInfinity);
             desiredSize = new Size(width + margin.HorizontalThickness, height + margin.VerticalThickness);
@@ -395,8 +395,9 @@ namespace Microsoft.Maui.Controls
             double availH = Math.Max(0, slot.Height - margin.VerticalThickness);
             double desiredW = Math.Max(0, desiredSize.Width - margin.HorizontalThickness);
             double desiredH = Math.Max(0, desiredSize.Height - margin.VerticalThickness);
-            double w = h.Alignment == LayoutAlignment.Fill && WidthRequest < 0 ? availW : Math.Min(desiredW, availW);
-            double hh = v.Alignment == LayoutAlignment.Fill && HeightRequest < 0 ? availH : Math.Min(desiredH, availH);
+            // As in MAUI, an explicit request is kept even when larger than the slot; the options place it (centred by default).
+            double w = WidthRequest >= 0 ? desiredW : h.Alignment == LayoutAlignment.Fill ? availW : Math.Min(desiredW, availW);
+            double hh = HeightRequest >= 0 ? desiredH : v.Alignment == LayoutAlignment.Fill ? availH : Math.Min(desiredH, availH);
             w = Math.Min(w, MaximumWidthRequest);
             double x = slot.X + margin.Left + Offset(h.Alignment, availW - w);
             double y = slot.Y + margin.Top + Offset(v.Alignment, availH - hh);
@@ -417,7 +418,7 @@ namespace Microsoft.Maui.Controls
         static double Resolve(double constraint, double request, double measured, double max)
         {
             double length = Math.Min(request >= 0 ? request : measured, max);
-            return Math.Max(0, Math.Min(length, constraint));
+            return Math.Max(0, request >= 0 ? length : Math.Min(length, constraint));
         }
 
         void SetFrame(Rect frame)

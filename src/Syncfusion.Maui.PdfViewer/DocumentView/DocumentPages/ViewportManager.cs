@@ -187,8 +187,8 @@ namespace Syncfusion.Maui.PdfViewer
             if (PagesBoundsInfo != null)
             {
                 Rect pageBounds = PagesBoundsInfo[pageIndex];
-                if (IsSinglePageView)
-                    pageBounds.Y = 0;
+                // The gesture point is relative to the page, in every layout.
+                pageBounds.Location = Point.Zero;
                 convertedPoint.Y = convertedPoint.Y / ZoomFactor;
                 convertedPoint.X = convertedPoint.X / ZoomFactor;
 
