@@ -283,6 +283,20 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void LongPressingAToolbarItemShowsItsTooltip()
+        {
+            var viewer = TestHost.LoadViewer(TestHost.Pdf(2));
+            var view = Descendants(viewer).OfType<SfToolbar>().Where(Shown).SelectMany(t => t.Items).First(i => i.Name == "Search" && i.View != null && Shown(i.View)).View!;
+
+            Host.Deliver(view, new HostInput { Kind = HostInputKind.LongPress, Position = new Point(view.Width / 2, view.Height / 2) });
+            Settle();
+
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var tooltip = typeof(SfPdfViewer).GetField("tooltipHelper", flags)!.GetValue(viewer)!;
+            Assert.Equal("Search", tooltip.GetType().GetProperty("Text", flags)!.GetValue(tooltip));
+        }
+
+        [Fact]
         public void UndoAndRedoItemsTakeBackAndRestoreAnAnnotation()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(2));

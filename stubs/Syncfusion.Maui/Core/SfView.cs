@@ -245,7 +245,29 @@ namespace Syncfusion.Maui.Core
             if (this.Width <= 0 || this.Height <= 0)
                 return;
             var rect = new RectF(0, 0, (float)this.Width, (float)this.Height);
-            this.OnDraw(new PictureCanvas(rect.X, rect.Y, rect.Width, rect.Height), rect);
+            this.OnDraw(new MeasuringCanvas(rect.X, rect.Y, rect.Width, rect.Height), rect);
+        }
+
+        /// <summary>
+        /// The recording canvas handed to OnDraw; it renders nothing, so it measures a string by an estimate from the font size and the string's length.
+        /// </summary>
+        sealed class MeasuringCanvas : PictureCanvas, ICanvas
+        {
+            internal MeasuringCanvas(float x, float y, float width, float height)
+                : base(x, y, width, height)
+            {
+            }
+
+            /// <inheritdoc/>
+            public new SizeF GetStringSize(string value, IFont font, float fontSize)
+            {
+                var lines = (value ?? string.Empty).Split('\n');
+                return new SizeF(lines.Max(line => line.Length) * fontSize * 0.55f, lines.Length * fontSize * 1.2f);
+            }
+
+            /// <inheritdoc/>
+            public new SizeF GetStringSize(string value, IFont font, float fontSize, HorizontalAlignment horizontalAlignment, VerticalAlignment verticalAlignment)
+                => this.GetStringSize(value, font, fontSize);
         }
     }
 }
