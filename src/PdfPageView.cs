@@ -1911,7 +1911,7 @@ namespace Syncfusion.Maui.PdfViewer
                 }
                 else
                     m_textInfoManager?.RequestTextMarkup(item);
-                if (item == SfPdfViewerResources.GetLocalizedString("Underline") || item == SfPdfViewerResources.GetLocalizedString("Strikeouts") || item == SfPdfViewerResources.GetLocalizedString("Squiggly"))
+                if (item == SfPdfViewerResources.GetLocalizedString("Underline") || item == SfPdfViewerResources.GetLocalizedString("Strikeout") || item == SfPdfViewerResources.GetLocalizedString("Squiggly"))
                 {
                     this.TextSelectionContextMenu?.CollapseMoreOptions();
                 }
