@@ -228,12 +228,14 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             Assert.True(viewer.IsOutlineViewVisible);
 
             var outline = Find<View>(viewer, "OutlineView")!;
-            var item = Descendants(outline).OfType<Syncfusion.Maui.ListView.ListViewItem>()
-                .First(i => Descendants(i).OfType<Button>().Any(b => b.Text == "Chapter"));
-            Host.Tap(item);
+            Syncfusion.Maui.ListView.ListViewItem Item(string title) => Descendants(outline).OfType<Syncfusion.Maui.ListView.ListViewItem>()
+                .First(i => Descendants(i).OfType<Button>().Any(b => b.Text == title));
+            Host.Tap(Descendants(Item("Chapter")).OfType<Button>().First(b => b.Text != "Chapter" && Shown(b)));
+            Settle();
+            Host.Tap(Item("Section"));
             Settle();
 
-            Assert.Equal(4, viewer.PageNumber);
+            Assert.Equal(5, viewer.PageNumber);
             Assert.Null(Find<View>(viewer, "OutlineView"));
         }
 

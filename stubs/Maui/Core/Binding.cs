@@ -1,4 +1,4 @@
-// Stand-in for MAUI (Microsoft.Maui.Controls): BindingBase, Binding and IValueConverter; bindings follow a property path on the source.
+// Stand-in for MAUI (Microsoft.Maui.Controls): BindingBase, Binding, TypedBinding and IValueConverter; bindings follow a property path on the source, typed ones read it through their getter.
 using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
@@ -87,6 +87,12 @@ namespace Microsoft.Maui.Controls
         /// <summary>Gets or sets the source; when null the target's binding context is used.</summary>
         public object? Source { get; set; }
 
+        /// <summary>Gets the reader of the value from the source that stands in place of the path (a typed binding's getter).</summary>
+        private protected Func<object, (object? Value, bool Found)>? Getter { get; init; }
+
+        /// <summary>Gets the writer of a value to the source that stands in place of the path (a typed binding's setter).</summary>
+        private protected Action<object, object?>? Setter { get; init; }
+
         internal override void Apply(BindableObject bindable, BindableProperty property)
         {
             target = bindable;
@@ -117,6 +123,13 @@ namespace Microsoft.Maui.Controls
         {
             if (target == null || targetProperty == null || RealMode(targetProperty) is not (BindingMode.TwoWay or BindingMode.OneWayToSource))
                 return;
+            if (Setter != null)
+            {
+                if (root != null)
+                    Setter(root, value);
+                return;
+            }
+
             string[] parts = Parts();
             if (parts.Length == 0)
                 return;
@@ -199,7 +212,9 @@ namespace Microsoft.Maui.Controls
             oneTimeDone = true;
             object? value = root;
             bool found = true;
-            foreach (string part in Parts())
+            if (Getter != null)
+                (value, found) = Getter(root);
+            foreach (string part in Getter == null ? Parts() : Array.Empty<string>())
             {
                 if (value == null)
                 {
@@ -250,6 +265,33 @@ namespace Microsoft.Maui.Controls
             }
 
             return null;
+        }
+    }
+}
+
+namespace Microsoft.Maui.Controls.Internals
+{
+    /// <summary>
+    /// A binding that reads its source through a getter (and writes it through a setter), so any member the getter
+    /// reaches is bound; the path names the property whose change notifications are followed.
+    /// </summary>
+    public sealed class TypedBinding<TSource, TProperty> : Binding
+    {
+        /// <summary>Creates a typed binding.</summary>
+        public TypedBinding(Func<TSource, TProperty> getter, Action<TSource, TProperty>? setter, string path, BindingMode mode = BindingMode.Default, IValueConverter? converter = null, object? converterParameter = null, object? source = null)
+            : base(path, mode, converter, converterParameter, null, source)
+        {
+            Getter = owner => owner is TSource typed ? (getter(typed), true) : (null, false);
+            if (setter != null)
+            {
+                Setter = (owner, value) =>
+                {
+                    if (Converter != null)
+                        value = Converter.ConvertBack(value, typeof(TProperty), ConverterParameter, CultureInfo.CurrentUICulture);
+                    if (owner is TSource typed && BindableProperty.TryConvertTo(typeof(TProperty), ref value))
+                        setter(typed, (TProperty)value!);
+                };
+            }
         }
     }
 }

@@ -9,7 +9,8 @@ namespace Syncfusion.Maui.Core.Internals
     public static class BindingHelper
     {
         /// <summary>
-        /// Creates a binding on <paramref name="propertyName"/> of <typeparamref name="TSource"/>; the source is
+        /// Creates a binding that reads <paramref name="getter"/> (and writes <paramref name="setter"/>) on a <typeparamref name="TSource"/>,
+        /// following the changes of <paramref name="propertyName"/>; the source is
         /// <paramref name="source"/>, else <paramref name="bindingContext"/> when it is a <typeparamref name="TSource"/>,
         /// else the target's binding context.
         /// </summary>
@@ -17,7 +18,7 @@ namespace Syncfusion.Maui.Core.Internals
             BindingMode bindingMode = BindingMode.Default, IValueConverter? converter = null, object? converterParameter = null, object? source = null, object? bindingContext = null)
         {
             source ??= bindingContext is TSource ? bindingContext : null;
-            return new Binding(propertyName, bindingMode, converter, converterParameter, null, source);
+            return new Microsoft.Maui.Controls.Internals.TypedBinding<TSource, TProperty>(getter, setter, propertyName, bindingMode, converter, converterParameter, source);
         }
     }
 
