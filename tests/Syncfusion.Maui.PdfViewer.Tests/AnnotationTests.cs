@@ -2,6 +2,9 @@ using Microsoft.Maui.StandIn;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
+using Syncfusion.Maui.ListView;
+using Syncfusion.Maui.TabView;
+using Syncfusion.Maui.Toolbar;
 using Xunit;
 
 namespace Syncfusion.Maui.PdfViewer.Tests
@@ -322,19 +325,32 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         [Fact]
         public void StandardAndCustomStampsAreSaved()
         {
-            var viewer = Load(TestHost.Pdf(2));
-            var bitmap = new SkiaSharp.SKBitmap(8, 4);
-            bitmap.Erase(SkiaSharp.SKColors.Blue);
-            var png = new MemoryStream(SkiaSharp.SKImage.FromBitmap(bitmap).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100).ToArray());
+            var viewer = Load(TestHost.Pdf(3));
+            View Dialog() => Descendants(viewer).OfType<View>().Single(e => e.GetType().Name == "StampViewDialog");
+            void Tap(View view)
+            {
+                Host.Tap(view);
+                Host.Pump(TimeSpan.FromMilliseconds(300));
+            }
+            void TapStampItem() => Tap(Descendants(viewer).OfType<SfToolbar>().SelectMany(t => t.Items).First(i => i.Name == "Stamp" && i.View is { IsVisible: true }).View!);
+            void TapListed(string text) => Tap(Descendants(Dialog()).OfType<ListViewItem>().First(i => Descendants(i).OfType<Label>().Any(l => l.Text == text)));
 
-            viewer.AddAnnotation(new StampAnnotation(StampType.Approved, 1, new PointF(100, 100)));
-            viewer.AddAnnotation(new StampAnnotation(png, 1, new RectF(300, 300, 80, 40)));
-            Host.Pump(TimeSpan.FromMilliseconds(300));
+            TapStampItem();
+            TapListed("APPROVED");
+            Input(viewer, HostInputKind.Tap, 200, 200);
+            TapStampItem();
+            Assert.True(Dialog().IsVisible, "the first tap on Stamp after a placement opens the dialog");
+            Tap(Descendants(Dialog()).OfType<SfTabItem>().Last());
+            Tap(Descendants(Dialog()).OfType<Button>().First(b => b.Text == "\uE70D"));
+            Descendants(viewer).OfType<Entry>().First(e => e.IsVisible).Text = "HARNESS";
+            Tap(Descendants(viewer).OfType<Button>().First(b => b.Text == "\ue70c" && b.IsVisible));
+            TapListed("HARNESS");
+            Input(viewer, HostInputKind.Tap, 300, 400);
 
+            Assert.Equal(new[] { 200.0, 300 }, viewer.Annotations.Select(a => Math.Round(Assert.IsType<StampAnnotation>(a).BoundingBox.Center.X)));
             var saved = SavedAnnotations(viewer);
             Assert.Equal(new[] { "/Stamp", "/Stamp" }, saved.Select(a => a.Subtype));
             Assert.All(saved, a => Assert.NotNull(a.Dictionary.Elements.GetDictionary("/AP")));
-            Assert.Equal(new[] { 300, 842 - 340, 380, 842 - 300.0 }, new[] { saved[1].Rect.X1, saved[1].Rect.Y1, saved[1].Rect.X2, saved[1].Rect.Y2 }.Select(v => Math.Round(v)));
         }
 
         [Fact]

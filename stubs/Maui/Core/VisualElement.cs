@@ -458,8 +458,9 @@ namespace Microsoft.Maui.Controls
             Unloaded?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>Captures the element as an image; null when no platform view can be captured (always on the host).</summary>
-        public Task<IScreenshotResult?> CaptureAsync() => Task.FromResult<IScreenshotResult?>(null);
+        /// <summary>Captures the element as an image: the host renders nothing, so it is the element's size filled with its background; null while it has no size.</summary>
+        public Task<IScreenshotResult?> CaptureAsync() => Task.FromResult<IScreenshotResult?>(Width > 0 && Height > 0
+            ? new ScreenshotResult((int)Math.Ceiling(Width), (int)Math.Ceiling(Height), (Background as SolidColorBrush)?.Color ?? BackgroundColor ?? Colors.Transparent) : null);
 
         #endregion
     }
