@@ -354,6 +354,54 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         }
 
         [Fact]
+        public void ImageStampsComeBackWhenTheSavedPdfIsLoadedAgain()
+        {
+            // A stamp made elsewhere: its appearance draws a form XObject that draws a red 2×1 image.
+            var viewer = Load(TestHost.Pdf(3, build: document =>
+            {
+                PdfDictionary XObject(string subtype, byte[] data, string resource = "", PdfItem? drawn = null)
+                {
+                    var xobject = new PdfDictionary(document);
+                    xobject.Elements["/Subtype"] = new PdfName(subtype);
+                    xobject.Elements["/BBox"] = Numbers(document, 0, 0, 100, 50);
+                    xobject.Elements["/Resources"] = new PdfDictionary(document);
+                    if (drawn != null)
+                        xobject.Elements.GetDictionary("/Resources")!.Elements["/XObject"] = new PdfDictionary(document) { Elements = { [resource] = drawn } };
+                    xobject.CreateStream(data);
+                    document.Internals.AddObject(xobject);
+                    return xobject;
+                }
+                var image = XObject("/Image", new byte[] { 255, 0, 0, 255, 0, 0 });
+                image.Elements["/Width"] = new PdfInteger(2);
+                image.Elements["/Height"] = new PdfInteger(1);
+                image.Elements["/ColorSpace"] = new PdfName("/DeviceRGB");
+                image.Elements["/BitsPerComponent"] = new PdfInteger(8);
+                var form = XObject("/Form", System.Text.Encoding.ASCII.GetBytes("q 100 0 0 50 0 0 cm /Im0 Do Q"), "/Im0", image.Reference);
+                var normal = XObject("/Form", System.Text.Encoding.ASCII.GetBytes("/Fm0 Do"), "/Fm0", form.Reference);
+                Annot(document, document.Pages[0], "/Stamp", 100, 600, 200, 650).Elements["/AP"] = new PdfDictionary(document) { Elements = { ["/N"] = normal.Reference } };
+            }));
+            Assert.IsType<StampAnnotation>(Assert.Single(viewer.Annotations));
+            var bitmap = new SkiaSharp.SKBitmap(8, 4);
+            bitmap.Erase(SkiaSharp.SKColors.Blue);
+            viewer.AddAnnotation(new StampAnnotation(new MemoryStream(SkiaSharp.SKImage.FromBitmap(bitmap).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100).ToArray()), 1, new RectF(300, 300, 80, 40)));
+            Host.Pump(TimeSpan.FromMilliseconds(300));
+            var saved = new MemoryStream();
+            viewer.SaveDocument(saved);
+
+            var reloaded = Load(saved.ToArray());
+            var bounds = reloaded.Annotations.Select(a => Assert.IsType<StampAnnotation>(a).BoundingBox);
+            Assert.Equal(new[] { (100.0, 192.0, 100.0, 50.0), (300, 300, 80, 40) }, bounds.Select(b => (Math.Round(b.X), Math.Round(b.Y), Math.Round(b.Width), Math.Round(b.Height))));
+            Assert.True(Host.WaitFor(() => Descendants(reloaded).Count(e => e.GetType().Name == "StampAnnotationView") == 2, TestHost.Timeout));
+            var shown = Descendants(reloaded).Where(e => e.GetType().Name == "StampAnnotationView").Select(v =>
+            {
+                var image = ((StreamImageSource)Descendants(v).OfType<Image>().Single().Source!).Stream!(CancellationToken.None).Result!;
+                image.Position = 0;
+                return SkiaSharp.SKBitmap.Decode(image).GetPixel(0, 0);
+            });
+            Assert.Equal(new[] { SkiaSharp.SKColors.Red, SkiaSharp.SKColors.Blue }, shown);
+        }
+
+        [Fact]
         public void ASignatureTypedInItsDialogIsPlacedWhereThePageIsTapped()
         {
             var viewer = Load(TestHost.Pdf(2));
