@@ -2,6 +2,9 @@ using Microsoft.Maui.StandIn;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
+using Syncfusion.Maui.ListView;
+using Syncfusion.Maui.TabView;
+using Syncfusion.Maui.Toolbar;
 using Xunit;
 
 namespace Syncfusion.Maui.PdfViewer.Tests
@@ -333,19 +336,80 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         [Fact]
         public void StandardAndCustomStampsAreSaved()
         {
-            var viewer = Load(TestHost.Pdf(2));
-            var bitmap = new SkiaSharp.SKBitmap(8, 4);
-            bitmap.Erase(SkiaSharp.SKColors.Blue);
-            var png = new MemoryStream(SkiaSharp.SKImage.FromBitmap(bitmap).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100).ToArray());
+            var viewer = Load(TestHost.Pdf(3));
+            View Dialog() => Descendants(viewer).OfType<View>().Single(e => e.GetType().Name == "StampViewDialog");
+            void Tap(View view)
+            {
+                Host.Tap(view);
+                Host.Pump(TimeSpan.FromMilliseconds(300));
+            }
+            void TapStampItem() => Tap(Descendants(viewer).OfType<SfToolbar>().SelectMany(t => t.Items).First(i => i.Name == "Stamp" && i.View is { IsVisible: true }).View!);
+            void TapListed(string text) => Tap(Descendants(Dialog()).OfType<ListViewItem>().First(i => Descendants(i).OfType<Label>().Any(l => l.Text == text)));
 
-            viewer.AddAnnotation(new StampAnnotation(StampType.Approved, 1, new PointF(100, 100)));
-            viewer.AddAnnotation(new StampAnnotation(png, 1, new RectF(300, 300, 80, 40)));
-            Host.Pump(TimeSpan.FromMilliseconds(300));
+            TapStampItem();
+            TapListed("APPROVED");
+            Input(viewer, HostInputKind.Tap, 200, 200);
+            TapStampItem();
+            Assert.True(Dialog().IsVisible, "the first tap on Stamp after a placement opens the dialog");
+            Tap(Descendants(Dialog()).OfType<SfTabItem>().Last());
+            Tap(Descendants(Dialog()).OfType<Button>().First(b => b.Text == "\uE70D"));
+            Descendants(viewer).OfType<Entry>().First(e => e.IsVisible).Text = "HARNESS";
+            Tap(Descendants(viewer).OfType<Button>().First(b => b.Text == "\ue70c" && b.IsVisible));
+            TapListed("HARNESS");
+            Input(viewer, HostInputKind.Tap, 300, 400);
 
+            Assert.Equal(new[] { 200.0, 300 }, viewer.Annotations.Select(a => Math.Round(Assert.IsType<StampAnnotation>(a).BoundingBox.Center.X)));
             var saved = SavedAnnotations(viewer);
             Assert.Equal(new[] { "/Stamp", "/Stamp" }, saved.Select(a => a.Subtype));
             Assert.All(saved, a => Assert.NotNull(a.Dictionary.Elements.GetDictionary("/AP")));
-            Assert.Equal(new[] { 300, 842 - 340, 380, 842 - 300.0 }, new[] { saved[1].Rect.X1, saved[1].Rect.Y1, saved[1].Rect.X2, saved[1].Rect.Y2 }.Select(v => Math.Round(v)));
+        }
+
+        [Fact]
+        public void ImageStampsComeBackWhenTheSavedPdfIsLoadedAgain()
+        {
+            // A stamp made elsewhere: its appearance draws a form XObject that draws a red 2×1 image.
+            var viewer = Load(TestHost.Pdf(3, build: document =>
+            {
+                PdfDictionary XObject(string subtype, byte[] data, string resource = "", PdfItem? drawn = null)
+                {
+                    var xobject = new PdfDictionary(document);
+                    xobject.Elements["/Subtype"] = new PdfName(subtype);
+                    xobject.Elements["/BBox"] = Numbers(document, 0, 0, 100, 50);
+                    xobject.Elements["/Resources"] = new PdfDictionary(document);
+                    if (drawn != null)
+                        xobject.Elements.GetDictionary("/Resources")!.Elements["/XObject"] = new PdfDictionary(document) { Elements = { [resource] = drawn } };
+                    xobject.CreateStream(data);
+                    document.Internals.AddObject(xobject);
+                    return xobject;
+                }
+                var image = XObject("/Image", new byte[] { 255, 0, 0, 255, 0, 0 });
+                image.Elements["/Width"] = new PdfInteger(2);
+                image.Elements["/Height"] = new PdfInteger(1);
+                image.Elements["/ColorSpace"] = new PdfName("/DeviceRGB");
+                image.Elements["/BitsPerComponent"] = new PdfInteger(8);
+                var form = XObject("/Form", System.Text.Encoding.ASCII.GetBytes("q 100 0 0 50 0 0 cm /Im0 Do Q"), "/Im0", image.Reference);
+                var normal = XObject("/Form", System.Text.Encoding.ASCII.GetBytes("/Fm0 Do"), "/Fm0", form.Reference);
+                Annot(document, document.Pages[0], "/Stamp", 100, 600, 200, 650).Elements["/AP"] = new PdfDictionary(document) { Elements = { ["/N"] = normal.Reference } };
+            }));
+            Assert.IsType<StampAnnotation>(Assert.Single(viewer.Annotations));
+            var bitmap = new SkiaSharp.SKBitmap(8, 4);
+            bitmap.Erase(SkiaSharp.SKColors.Blue);
+            viewer.AddAnnotation(new StampAnnotation(new MemoryStream(SkiaSharp.SKImage.FromBitmap(bitmap).Encode(SkiaSharp.SKEncodedImageFormat.Png, 100).ToArray()), 1, new RectF(300, 300, 80, 40)));
+            Host.Pump(TimeSpan.FromMilliseconds(300));
+            var saved = new MemoryStream();
+            viewer.SaveDocument(saved);
+
+            var reloaded = Load(saved.ToArray());
+            var bounds = reloaded.Annotations.Select(a => Assert.IsType<StampAnnotation>(a).BoundingBox);
+            Assert.Equal(new[] { (100.0, 192.0, 100.0, 50.0), (300, 300, 80, 40) }, bounds.Select(b => (Math.Round(b.X), Math.Round(b.Y), Math.Round(b.Width), Math.Round(b.Height))));
+            Assert.True(Host.WaitFor(() => Descendants(reloaded).Count(e => e.GetType().Name == "StampAnnotationView") == 2, TestHost.Timeout));
+            var shown = Descendants(reloaded).Where(e => e.GetType().Name == "StampAnnotationView").Select(v =>
+            {
+                var image = ((StreamImageSource)Descendants(v).OfType<Image>().Single().Source!).Stream!(CancellationToken.None).Result!;
+                image.Position = 0;
+                return SkiaSharp.SKBitmap.Decode(image).GetPixel(0, 0);
+            });
+            Assert.Equal(new[] { SkiaSharp.SKColors.Red, SkiaSharp.SKColors.Blue }, shown);
         }
 
         [Fact]
