@@ -134,20 +134,36 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             viewer.PageLayoutMode = PageLayoutMode.Single;
             GestureEventArgs? tapped = null;
             viewer.Tapped += (s, e) => tapped = e;
-            foreach (int page in new[] { 1, 2, 3 })
+            void Show(int page)
             {
                 viewer.GoToPage(page);
                 Assert.True(Host.WaitFor(() => viewer.PageNumber == page, TestHost.Timeout));
                 Assert.True(Host.WaitFor(() => Descendants(viewer).OfType<View>().Count(e => e.GetType().Name == "PdfPageContentView" && e.Height > 0) == 3, TestHost.Timeout));
                 Host.Pump(TimeSpan.FromMilliseconds(300));
+            }
 
+            foreach (int page in new[] { 1, 2, 3 })
+            {
+                Show(page);
                 Deliver(viewer, HostInputKind.Tap, 300, 500, page);
                 Assert.Equal(page, tapped?.PageNumber);
-                Deliver(viewer, HostInputKind.LongPress, 112, 138, page);
-                await Clipboard.SetTextAsync(null);
-                PressMenuItem(viewer, "Copy");
-                Assert.Equal($"{page}", await Clipboard.GetTextAsync());
             }
+
+            // A word is selected on each page in turn, the previous page's word still selected when the next page is shown.
+            TextSelectionChangedEventArgs? selection = null;
+            viewer.TextSelectionChanged += (s, e) => selection = e;
+            foreach (int page in new[] { 1, 2, 3 })
+            {
+                Show(page);
+                selection = null;
+                Deliver(viewer, HostInputKind.LongPress, 112, 138, page);
+                Assert.NotNull(selection);
+                Assert.InRange(Assert.Single(selection!.SelectedTextLineBounds).X, 107, 110);
+            }
+
+            await Clipboard.SetTextAsync(null);
+            PressMenuItem(viewer, "Copy");
+            Assert.Equal("3", await Clipboard.GetTextAsync());
         }
 
         [Fact]

@@ -265,14 +265,14 @@ namespace Syncfusion.Maui.Core.Internals
             return Math.Max(this.MinZoomFactor, Math.Min(this.MaxZoomFactor, value));
         }
 
-        /// <summary>Measures the content unbounded in the scroll directions.</summary>
+        /// <summary>Measures the content unbounded in the scroll directions; a paused view (Neither) keeps the layout it has when scrolling both ways.</summary>
         protected override Size MeasureContent(double widthConstraint, double heightConstraint)
         {
             var content = this.content as IView;
             if (content != null)
             {
-                bool horizontal = this.Orientation is ScrollOrientation.Horizontal or ScrollOrientation.Both;
-                bool vertical = this.Orientation is ScrollOrientation.Vertical or ScrollOrientation.Both;
+                bool horizontal = this.Orientation is not ScrollOrientation.Vertical;
+                bool vertical = this.Orientation is not ScrollOrientation.Horizontal;
                 content.Measure(horizontal ? double.PositiveInfinity : widthConstraint, vertical ? double.PositiveInfinity : heightConstraint);
             }
 
