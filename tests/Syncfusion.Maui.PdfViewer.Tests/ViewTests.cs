@@ -404,7 +404,8 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             Assert.True(Host.WaitFor(() => viewer.VerticalOffset > 0, Short));
             Settle();
             Assert.Equal(viewer.ExtentWidth / 2, viewer.HorizontalOffset!.Value, 0);
-            Assert.InRange(viewer.VerticalOffset!.Value, viewer.ExtentHeight - 1920, viewer.ExtentHeight - 1080);
+            // The document's end then meets the bottom toolbar: the pages show between the two 64-high toolbars of the 1920-high screen.
+            Assert.Equal(viewer.ExtentHeight - (1920 - 64 - 64), viewer.VerticalOffset!.Value, 0);
             Assert.Equal(3, viewer.PageNumber);
         }
     }

@@ -276,6 +276,13 @@ namespace Microsoft.Maui.Controls
             }
 
             Stars(cells, rows, rowSizes, RowSpacing, height, fillH, c => (c.Row, c.RowSpan), s => s.Height);
+
+            // As in MAUI, a child in a star row is measured once more in its cell, now that the star rows are sized.
+            if (measure)
+            {
+                foreach (Cell c in cells.Where(c => Enumerable.Range(c.Row, c.RowSpan).Any(i => rows[i].IsStar)))
+                    c.View.Measure(Span(columnSizes, 0, c.Column, c.ColumnSpan), Span(rowSizes, RowSpacing, c.Row, c.RowSpan));
+            }
         }
 
         static void Grow(List<Cell> cells, GridLength[] defs, double[] sizes, double spacing, Func<Cell, (int Start, int Span)> pick, Func<Size, double> length)
