@@ -332,24 +332,10 @@ namespace Microsoft.Maui.Media
         {
             Width = width;
             Height = height;
-            color.ToRgba(out byte r, out byte g, out byte b, out byte a);
-            int stride = 1 + (width * 4);
-            var rows = new byte[height * stride];
-            for (int i = 0; i < rows.Length; i++)
-                rows[i] = (i % stride) == 0 ? (byte)0 : (((i % stride) - 1) % 4) switch { 0 => r, 1 => g, 2 => b, _ => a };
-            using var data = new MemoryStream();
-            using (var zlib = new System.IO.Compression.ZLibStream(data, System.IO.Compression.CompressionLevel.Optimal, true))
-                zlib.Write(rows);
-            var header = new byte[13];
-            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, width);
-            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
-            header[8] = 8;
-            header[9] = 6;
+            var pixels = new int[width * height];
+            Array.Fill(pixels, color.ToInt());
             using var file = new MemoryStream();
-            file.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            Chunk(file, "IHDR", header);
-            Chunk(file, "IDAT", data.ToArray());
-            Chunk(file, "IEND", Array.Empty<byte>());
+            Android.Graphics.PngWriter.Write(file, width, height, pixels);
             png = file.ToArray();
         }
 
@@ -364,24 +350,5 @@ namespace Microsoft.Maui.Media
 
         /// <inheritdoc/>
         public Task CopyToAsync(Stream destination) => destination.WriteAsync(png).AsTask();
-
-        static void Chunk(Stream file, string type, byte[] data)
-        {
-            byte[] typed = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            var number = new byte[4];
-            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(number, data.Length);
-            file.Write(number);
-            file.Write(typed);
-            uint crc = 0xFFFFFFFF;
-            foreach (byte value in typed)
-            {
-                crc ^= value;
-                for (int k = 0; k < 8; k++)
-                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-
-            System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(number, ~crc);
-            file.Write(number);
-        }
     }
 }
