@@ -147,6 +147,9 @@ namespace Syncfusion.Maui.PdfViewer.Tests
                 Show(page);
                 Deliver(viewer, HostInputKind.Tap, 300, 500, page);
                 Assert.Equal(page, tapped?.PageNumber);
+                var back = viewer.ConvertClientPointToPagePoint(viewer.ConvertPagePointToClientPoint(new Point(300, 500), page), page);
+                Assert.Equal((300, 500), (Math.Round(back.X), Math.Round(back.Y)));
+                Assert.Equal((300, 500), (Math.Round(tapped!.PagePosition.X), Math.Round(tapped.PagePosition.Y)));
             }
 
             // A word is selected on each page in turn, the previous page's word still selected when the next page is shown.

@@ -270,19 +270,30 @@ namespace Syncfusion.Maui.PdfViewer.Tests
         public void TheScrollHeadFollowsTheDocumentAndIsDraggedFromThere()
         {
             var viewer = TestHost.LoadViewer(TestHost.Pdf(3));
-            viewer.ScrollToOffset(0, viewer.ExtentHeight);
-            Settle();
             var head = Find<View>(viewer, "ScrollHeadView")!;
-            Assert.Equal(((View)head.Parent).Height - head.Height, head.TranslationY, 0);
-
-            double end = viewer.VerticalOffset!.Value;
-            var at = new Point(head.Width / 2, head.Height / 2);
-            Host.Deliver(head, new HostInput { Kind = HostInputKind.Pressed, Position = at });
-            Host.Deliver(head, new HostInput { Kind = HostInputKind.Moved, Position = new Point(at.X, at.Y - 100) });
-            Host.Deliver(head, new HostInput { Kind = HostInputKind.Released, Position = new Point(at.X, at.Y - 100) });
+            double track = ((View)head.Parent).Height - head.Height, extent = viewer.ExtentHeight;
+            viewer.ScrollToOffset(0, 1400);
             Settle();
-            Assert.InRange(viewer.VerticalOffset!.Value, end / 2, end - 1);
-            Assert.NotEqual(1, viewer.PageNumber);
+            Assert.Equal(1400 / extent * track, head.TranslationY, 0);
+
+            viewer.ScrollToOffset(0, extent);
+            Settle();
+            double end = viewer.VerticalOffset!.Value;
+            void Drag(double distance)
+            {
+                var at = new Point(head.Width / 2, head.Height / 2);
+                Host.Deliver(head, new HostInput { Kind = HostInputKind.Pressed, Position = at });
+                Host.Deliver(head, new HostInput { Kind = HostInputKind.Moved, Position = new Point(at.X, at.Y + distance) });
+                Host.Deliver(head, new HostInput { Kind = HostInputKind.Released, Position = new Point(at.X, at.Y + distance) });
+                Settle();
+            }
+
+            // Down from the end stays at the end; up moves the document by the head's share of the extent.
+            Drag(50);
+            Assert.Equal(end, viewer.VerticalOffset!.Value, 0);
+            Drag(-50);
+            Assert.Equal(end - 50 * extent / track, viewer.VerticalOffset!.Value, 0);
+            Assert.Equal(3, viewer.PageNumber);
         }
 
         [Fact]

@@ -175,11 +175,11 @@ namespace Syncfusion.Maui.Core.Internals
             set => this.ScrollTo(value * this.ScrollableWidth, this.scrollY, false);
         }
 
-        /// <summary>Gets or sets the vertical offset as a part (0 to 1) of the scrollable height.</summary>
+        /// <summary>Gets or sets the vertical offset as a part (0 to 1) of the content height, as the scroll head reads it.</summary>
         public double ScrollYProportion
         {
-            get => this.ScrollableHeight > 0 ? this.scrollY / this.ScrollableHeight : 0;
-            set => this.ScrollTo(this.scrollX, value * this.ScrollableHeight, false);
+            get => this.ContentSize.Height > 0 ? this.scrollY / this.ContentSize.Height : 0;
+            set => this.ScrollTo(this.scrollX, value * this.ContentSize.Height, false);
         }
 
         double ScrollableWidth => Math.Max(0, this.ContentSize.Width - this.ViewportWidth);

@@ -286,12 +286,13 @@ namespace Syncfusion.Maui.PdfViewer
                     if (this.VerticalOffset != null)
                         verticalOffset = (double)this.VerticalOffset;
 
-                    var pagesBounds = m_documentManager.PagesBoundsInfo;
-                    var currentPageBounds = pagesBounds[pageNumber - 1];
+                    var currentPageBounds = GetCurrentPageBounds(pageNumber);
+                    Size contentSize = GetCurrentContentSize();
+                    verticalOffset = GetScrollYforSinglePageView(verticalOffset);
 
                     var pageTop = currentPageBounds.Top / m_documentManager.PageSizeMultiplier;
-                    var gapX = (this.ScrollView.ContentSize.Width - (currentPageBounds.Width * this.ZoomFactor)) / 2;
-                    var gapY = (this.ScrollView.ContentSize.Height - (this.DocumentView!.Height * this.ZoomFactor)) / 2;
+                    var gapX = (contentSize.Width - (currentPageBounds.Width * this.ZoomFactor)) / 2;
+                    var gapY = (contentSize.Height - (this.PageLayoutMode == PageLayoutMode.Single ? GetCurrentExtentSize().Height : this.DocumentView!.Height * this.ZoomFactor)) / 2;
 
                     var pointX = (clientPoint.X - gapX + horizontalOffset) / (m_documentManager.PageSizeMultiplier * this.ZoomFactor);
                     var pointY = (clientPoint.Y - gapY + verticalOffset) / (m_documentManager.PageSizeMultiplier * this.ZoomFactor) - pageTop;
