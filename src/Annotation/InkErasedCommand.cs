@@ -29,7 +29,7 @@ namespace Syncfusion.Maui.PdfViewer
                 foreach (var inkAnnotation in inkAnnotations)
                 {
                     inkAnnotation.PointsCollection = newValues[i];
-                    if (oldValues[i].Count == 0 && annotationRedoCallBack != null)
+                    if (newValues[i].Count == 0 && annotationRedoCallBack != null)
                     {
                         this.annotationRedoCallBack.Invoke((Annotation)inkAnnotation);
                     }

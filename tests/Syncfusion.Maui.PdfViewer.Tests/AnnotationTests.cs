@@ -253,6 +253,17 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             Assert.True(viewer.UndoCommand.CanExecute(null));
             viewer.UndoCommand.Execute(null);
             Assert.Equal(before, viewer.Annotations.OfType<InkAnnotation>().Single().PointsCollection.Sum(s => s.Count));
+
+            SetMode(viewer, AnnotationMode.Ink);
+            Drag(viewer, 100, 400, 102, 400);
+            SetMode(viewer, AnnotationMode.InkEraser);
+            Drag(viewer, 101, 390, 101, 400, 101, 410);
+            SetMode(viewer, AnnotationMode.None);
+            Assert.Single(viewer.Annotations.OfType<InkAnnotation>());
+            viewer.UndoCommand.Execute(null);
+            Assert.Equal(2, viewer.Annotations.OfType<InkAnnotation>().Count());
+            viewer.RedoCommand.Execute(null);
+            Assert.Single(viewer.Annotations.OfType<InkAnnotation>());
         }
 
         [Fact]
