@@ -427,6 +427,9 @@ namespace Syncfusion.Maui.PdfViewer
                         case AnnotationMode.StickyNote:
                             pdfViewer.AnnotationSettings.StickyNote.Opacity = thicknessValue;
                             break;
+                        case AnnotationMode.Stamp:
+                            pdfViewer.AnnotationSettings.Stamp.Opacity = thicknessValue;
+                            break;
                     }
                 }
             }
