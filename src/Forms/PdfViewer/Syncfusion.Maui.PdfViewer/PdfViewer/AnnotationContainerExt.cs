@@ -1479,7 +1479,7 @@ namespace Syncfusion.Maui.PdfViewer
                                     page.OnFormFieldTapped(formWidgetView.Widget);
 
                                 // Relative tapped point for form field item.
-                                Point newPoint = new Point(e.TapPoint.X - formWidgetView.Bounds.X, e.TapPoint.Y - formWidgetView.Bounds.Y);
+                                Point newPoint = new Point(scaledPoint.X - formWidgetView.Bounds.X, scaledPoint.Y - formWidgetView.Bounds.Y);
                                 formWidgetView.OnTap(newPoint);
                                 this.SetComboBoxListViewZIndex(formWidgetView);
                                 this.ResetListBoxFormFieldState(scaledPoint);
@@ -1491,8 +1491,8 @@ namespace Syncfusion.Maui.PdfViewer
                 }
 
                 // Reset the form field to view state on tap to other place
-                this.ResetListBoxFormFieldState(e.TapPoint);
-                this.ResetComboBoxFormFieldState(e.TapPoint);
+                this.ResetListBoxFormFieldState(new Point(e.TapPoint.X / ZoomFactor, e.TapPoint.Y / ZoomFactor));
+                this.ResetComboBoxFormFieldState(new Point(e.TapPoint.X / ZoomFactor, e.TapPoint.Y / ZoomFactor));
             }
 
             return false;
