@@ -69,6 +69,7 @@ namespace Syncfusion.Maui.PdfViewer
                     TopToolbarMobile.RedoView.View.IsEnabled = false;
                 }
             }
+            if (TopToolbarMobile?.UndoView?.View != null) TopToolbarMobile.UndoView.View.IsEnabled = true;
         }
 
         #endregion undo redo
