@@ -112,8 +112,11 @@ namespace Syncfusion.Maui.PdfViewer
                 try
                 {
                     var text = ExtractPage(pageNumber, token);
-                    if (text != null)
-                        pageTexts.TryAdd(pageNumber, text);
+                    lock (documentLock)
+                    {
+                        if (text != null && !token.IsCancellationRequested)
+                            pageTexts.TryAdd(pageNumber, text);
+                    }
                 }
                 catch (OperationCanceledException)
                 {
