@@ -66,6 +66,7 @@ namespace Syncfusion.Maui.PdfViewer
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
+            this.trianglePath = null;
             if (this.label != null)
             {
                 this.label.FontSize = height * 0.5;
