@@ -160,7 +160,7 @@ namespace Syncfusion.Maui.PdfViewer
                 foreach (var widget in Widgets)
                 {
                     loadedField.BorderWidth = widget.BorderWidth;
-                    if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                    if (widget.BackgroundColor.Alpha != 0)
                     {
                         loadedField.BackColor = new Syncfusion.Pdf.Graphics.PdfColor(widget.BackgroundColor.Red, widget.BackgroundColor.Green, widget.BackgroundColor.Blue);
                     }
