@@ -45,8 +45,10 @@ namespace Syncfusion.Maui.PdfViewer
             {
                 label.FontSize = height * 0.50;
 
+#if ANDROID
                 if (label.Handler is Microsoft.Maui.IElementHandler handler && handler.PlatformView is Android.Widget.TextView platformView)
                     platformView.SetTextSize(Android.Util.ComplexUnitType.Dip, (float)label.FontSize);
+#endif
 
             }
         }
