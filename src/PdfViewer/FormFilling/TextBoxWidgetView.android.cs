@@ -55,7 +55,8 @@ namespace Syncfusion.Maui.PdfViewer
         {
             base.OnSizeAllocated(e, i);
             Padding = Widget.BorderWidth * AnnotationConstants.PageSizeMultiplier;
-            Initialize();
+            if (textInputView == null)
+                Initialize();
         }
 
         internal override void OnFieldPropertyChanged(string e)
