@@ -684,7 +684,10 @@ namespace Syncfusion.Maui.PdfViewer
             {
                 if(SelectedAnnotation != null)
                 {
-                    DocumentView?.DeselectAnnotation(SelectedAnnotation);
+                    if (PageLayoutMode == PageLayoutMode.Continuous)
+                        DocumentView?.DeselectAnnotation(SelectedAnnotation);
+                    else
+                        SinglePageViewContainer?.DeselectAnnotation(SelectedAnnotation);
                 }
 
                 GoToPage(annotation.PageNumber);
