@@ -428,7 +428,7 @@ namespace Syncfusion.Maui.PdfViewer
 				{
 					DispatcherUtils.Dispatch(this, () =>
 					{
-						PdfPageView? pdfPageView = GetPage(renderedPageNumber - 1);
+						PdfPageView? pdfPageView = GetPage(renderedPageNumber);
 						if (pdfPageView != null)
 							pdfPageView.SetTextInfoManager();
 					});
@@ -588,8 +588,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         private void RemovePage(int pageIndex)
 		{
-			int childIndex = GetChildIndex(pageIndex);
-            DispatcherUtils.Dispatch(this, () => RemoveChild(childIndex));
+            DispatcherUtils.Dispatch(this, () => RemoveChild(GetChildIndex(pageIndex)));
 		}
 
 		private void RemoveChild(int childIndex)
