@@ -49,7 +49,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         private Task? formFieldLoadingTask = null;
 
-        private bool loadingPagesCancelledOrCompleted = false;
+        private volatile bool loadingPagesCancelledOrCompleted = true;
 
         private bool isUnloadingStarted = false;
 
@@ -366,7 +366,7 @@ namespace Syncfusion.Maui.PdfViewer
             this.isUnloadingStarted = true;
             while (!loadingPagesCancelledOrCompleted)
             {
-
+                Thread.Yield();
             }
            CancelFormFieldLoadingTask();
            CancelAnnotationsLoadingTask(true);
@@ -849,7 +849,7 @@ namespace Syncfusion.Maui.PdfViewer
                     rect.Y = rect.Y * MaxPageSizeMultiplier;
                     rect.Width = rect.Width * MaxPageSizeMultiplier;
                     rect.Height = rect.Height * MaxPageSizeMultiplier;
-                    rect.X = (MaxPageWidth - pageBoundInfo.Value.Width) / 2;
+                    rect.X = (MaxPageWidth - rect.Width) / 2;
                     PagesBoundsInfo[pageBoundInfo.Key] = rect;
                 }
 
