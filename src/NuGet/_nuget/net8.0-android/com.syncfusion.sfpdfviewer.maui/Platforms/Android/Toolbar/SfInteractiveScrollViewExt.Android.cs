@@ -163,7 +163,7 @@ namespace Syncfusion.Maui.PdfViewer
                         double newScrollY = yOffset - viewportOverflow;
 
                         // Apply the adjusted scroll position to prevent overflow
-                        await ScrollToAsync(ScrollX, newScrollY, false);
+                        await ScrollToAsync(xOffset, newScrollY, false);
                     }
                     else
                         await ScrollToAsync(xOffset, yOffset, false);
