@@ -131,7 +131,7 @@ public class ButtonFormField : FormField
             foreach (Widget widget in this.Widgets)
             {
                 field.BorderWidth = widget.BorderWidth;
-                if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                if (widget.BackgroundColor.Alpha != 0)
                 {
                     field.BackBrush = new PdfSolidBrush(new PdfColor(widget.BackgroundColor.Red,
                         widget.BackgroundColor.Green, widget.BackgroundColor.Blue));
