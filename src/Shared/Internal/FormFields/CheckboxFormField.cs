@@ -155,7 +155,7 @@ public class CheckboxFormField : FormField
 
                 if (activeWidget is CheckBoxWidget)
                 {
-                    this.CheckedIndex = this.Widgets.IndexOf(activeWidget);
+                    this.checkedIndex = this.Widgets.IndexOf(activeWidget);
                 }
             }
         }
@@ -182,14 +182,17 @@ public class CheckboxFormField : FormField
         {
             if (this.IsMutuallyExclusive)
             {
+                int checkedItem = -1;
                 for (int i = 0; i < field.Items.Count; i++)
                 {
                     if (field.Items[i].Checked)
                     {
-                        this.CheckedIndex = i;
+                        checkedItem = i;
                         break;
                     }
                 }
+
+                this.CheckedIndex = checkedItem;
             }
             else
             {
@@ -224,7 +227,7 @@ public class CheckboxFormField : FormField
             foreach (Widget widget in this.Widgets)
             {
                 field.BorderWidth = widget.BorderWidth;
-                if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                if (widget.BackgroundColor.Alpha != 0)
                 {
                     field.BackColor = new PdfColor(widget.BackgroundColor.Red, widget.BackgroundColor.Green, widget.BackgroundColor.Blue);
                 }
