@@ -99,7 +99,7 @@ namespace Syncfusion.Maui.PdfViewer
         internal override void Reset()
         {
             base.Reset();
-            SelectedItem = Items[0];
+            SelectedItem = Items.Count > 0 ? Items[0] : string.Empty;
         }
 
         internal override void Save()
@@ -113,7 +113,7 @@ namespace Syncfusion.Maui.PdfViewer
                 foreach (Widget widget in Widgets)
                 {
                     comboBoxField.BorderWidth = widget.BorderWidth;
-                    if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                    if (widget.BackgroundColor.Alpha != 0)
                     {
                         comboBoxField.BackColor = new Syncfusion.Pdf.Graphics.PdfColor(widget.BackgroundColor.Red, widget.BackgroundColor.Green, widget.BackgroundColor.Blue);
                     }
