@@ -128,7 +128,8 @@ namespace Syncfusion.Maui.PdfViewer
         {
             base.Reset();
             ObservableCollection<string> selectedValue=new ObservableCollection<string>();
-            selectedValue.Add(Items[0]);
+            if (Items.Count > 0)
+                selectedValue.Add(Items[0]);
             SelectedItems=selectedValue;
             
         }
@@ -144,7 +145,7 @@ namespace Syncfusion.Maui.PdfViewer
                 foreach (Widget widget in Widgets)
                 {
                     listBoxField.BorderWidth = widget.BorderWidth;
-                    if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                    if (widget.BackgroundColor.Alpha != 0)
                     {
                         listBoxField.BackColor = new Syncfusion.Pdf.Graphics.PdfColor(widget.BackgroundColor.Red, widget.BackgroundColor.Green, widget.BackgroundColor.Blue);
                     }
