@@ -91,7 +91,7 @@ namespace Syncfusion.Maui.PdfViewer
         internal override void Reset()
         {
             base.Reset();
-            SelectedItem = Items[0];
+            SelectedItem = Items.Count > 0 ? Items[0] : string.Empty;
         }
 
         internal override void Save()
@@ -108,7 +108,7 @@ namespace Syncfusion.Maui.PdfViewer
                         Widget widget = Widgets[i];
                         radioButtonField.BorderWidth = widget.BorderWidth;
                         radioButtonField.BorderColor = new Syncfusion.Pdf.Graphics.PdfColor(widget.BorderColor.Red, widget.BorderColor.Green, widget.BorderColor.Blue);
-                        if (widget.BackgroundColor.Red != 0 && widget.BackgroundColor.Green != 0 && widget.BackgroundColor.Blue != 0 && widget.BackgroundColor.Alpha != 0)
+                        if (widget.BackgroundColor.Alpha != 0)
                         {
                             radioButtonField.BackBrush = new Syncfusion.Pdf.Graphics.PdfSolidBrush(new Syncfusion.Pdf.Graphics.PdfColor(widget.BackgroundColor.Red, widget.BackgroundColor.Green, widget.BackgroundColor.Blue));
                         }
