@@ -53,7 +53,7 @@ namespace Syncfusion.Maui.PdfViewer
         {
             float initialThickness = this.BorderWidth;
             base.SetThickness(thickness);
-            if (initialThickness == 0)
+            if (initialThickness == 0 || initialThickness != this.BorderWidth)
             {
                 this.UpdateBounds();
                 if (InitialBounds == ChangingBounds)
