@@ -347,8 +347,8 @@ namespace Syncfusion.Maui.PdfViewer
             stream.Position = 0;
             var streamImage = new MemoryStream();
             stream.CopyTo(streamImage);
-            streamImage.Position = 0;
-            var imageView = new Image() { Source = ImageSource.FromStream(() => streamImage) };
+            var imageBytes = streamImage.ToArray();
+            var imageView = new Image() { Source = ImageSource.FromStream(() => new MemoryStream(imageBytes)) };
             if (!IsSignature)
             {
                 imageView.Aspect = Aspect.Fill;
