@@ -778,6 +778,14 @@ namespace Syncfusion.Maui.PdfViewer
 
                 if (this.pdfViewer?.SliderToolbarViewMobile?.FixedToolbarView != null)
                 {
+                    if (this.pdfViewer.ColorToolbarViewMobile?.FixedToolbarView != null)
+                    {
+                        this.pdfViewer.ColorToolbarViewMobile.FixedToolbarView.IsVisible = false;
+                        this.pdfViewer.ColorToolbarViewMobile.IsStrokeColorToolbarVisible = false;
+                        this.pdfViewer.ColorToolbarViewMobile.IsFillColorToolbarVisible = false;
+                    }
+
+                    this.pdfViewer.SliderToolbarViewMobile.IsThicknessToolbarVisible = false;
                     this.pdfViewer.SliderToolbarViewMobile.IsFillOpacityToolbarVisible = true;
                     if (!this.pdfViewer.SliderToolbarViewMobile.IsAddedInView)
                     {
