@@ -60,6 +60,7 @@ namespace Syncfusion.Maui.PdfViewer
                 TextColor = this.MatchcaseLabelTextColor,
             };
 
+            double appliedWidth = 0;
             matchCaseLabel.SizeChanged += (sender, e) =>
             {
                 double totalWidth = matchCaseLabel.Width + matchCaseLabel.Margin.Left + matchCaseLabel.Margin.Right +
@@ -68,7 +69,8 @@ namespace Syncfusion.Maui.PdfViewer
                 if (pdfViewer.MatchCaseToolbarLayoutMobile != null)
                 {
                     Thickness currentMargin = pdfViewer.MatchCaseToolbarLayoutMobile!.Margin;
-                    pdfViewer.MatchCaseToolbarLayoutMobile!.Margin = new Thickness(currentMargin.Left - totalWidth, currentMargin.Top, currentMargin.Right, currentMargin.Bottom);
+                    pdfViewer.MatchCaseToolbarLayoutMobile!.Margin = new Thickness(currentMargin.Left + appliedWidth - totalWidth, currentMargin.Top, currentMargin.Right, currentMargin.Bottom);
+                    appliedWidth = totalWidth;
                 }
 
             };
