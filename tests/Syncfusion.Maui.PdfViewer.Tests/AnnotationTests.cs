@@ -184,6 +184,7 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             var saved = SavedAnnotations(viewer);
             Assert.Equal(new[] { "/Square", "/Circle", "/Line", "/Polygon" }, saved.Select(a => a.Subtype));
             Assert.Equal(6, saved[3].Dictionary.Elements.GetArray("/Vertices")!.Elements.Count);
+            Assert.Equal("/OpenArrow", saved[2].Dictionary.Elements.GetArray("/LE")!.Elements[1].ToString());
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace Syncfusion.Maui.PdfViewer
                     {
                         lineAnnotation.lineBorder.BorderWidth = (int)line.BorderWidth;
                         lineAnnotation.LinePoints = points;
-                        lineAnnotation.EndLineStyle = line.LineEndingStyle == LineEndingStyle.Open ? PdfLineEndingStyle.Square : PdfLineEndingStyle.None;
+                        lineAnnotation.EndLineStyle = line.LineEndingStyle == LineEndingStyle.Open ? PdfLineEndingStyle.OpenArrow : PdfLineEndingStyle.None;
                         if ((viewerAnnotation.FlattenOnSave || isPreserved) && !viewerAnnotation.Hidden)
                             lineAnnotation.Flatten = true;
                     }
@@ -408,7 +408,7 @@ namespace Syncfusion.Maui.PdfViewer
                         }
                     }
 
-                    if ((viewerAnnotation.FlattenOnSave || isPreserved && !viewerAnnotation.Hidden) && rubberStampAnnotation != null)
+                    if ((viewerAnnotation.FlattenOnSave || isPreserved) && !viewerAnnotation.Hidden && rubberStampAnnotation != null)
                         rubberStampAnnotation.Flatten = true;
                 }
             }
