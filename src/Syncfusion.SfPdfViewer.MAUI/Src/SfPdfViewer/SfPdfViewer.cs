@@ -491,7 +491,7 @@ namespace Syncfusion.Maui.PdfViewer
                 else
                 {
                     SinglePageScrollView? singlePageScrollView = GetCurrentSinglePageView(PageNumber);
-                    singlePageScrollView?.ScrollByAsync(horizontalOffset, verticalOffset, false);
+                    singlePageScrollView?.ScrollToAsync(horizontalOffset, verticalOffset, false);
                 }
             }
             else
