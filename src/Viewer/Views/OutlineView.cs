@@ -1563,7 +1563,7 @@ namespace Syncfusion.Maui.PdfViewer
 
             entryLayout.TrailingView = clearButton;
             clearButton.Clicked += (s, e) => customEntry.Text = string.Empty;
-            customEntry.SetBinding(Entry.TextProperty, BindingHelper.CreateBinding<CustomBookmarkBindingContext, string>("Bookmark.Name", item => item.Bookmark?.Name, null, BindingMode.OneWay, bindingContext: this));
+            customEntry.SetBinding(Entry.TextProperty, BindingHelper.CreateBinding<CustomBookmarkBindingContext, string>("Bookmark.Name", item => item.Bookmark?.Name, null, BindingMode.OneWay, bindingContext: null));
 
             var bindingVisibleMode = BindingHelper.CreateBinding <CustomBookmarkBindingContext, bool>("IsAllowEdit", item => item.IsAllowEdit, bindingContext: null);
             entryLayout.SetBinding(VisualElement.IsVisibleProperty, bindingVisibleMode);
