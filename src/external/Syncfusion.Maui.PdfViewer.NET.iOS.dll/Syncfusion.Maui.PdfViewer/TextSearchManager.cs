@@ -105,10 +105,11 @@ if (collection != null)
 {
 if (CurrentInstanceItemIndex == collection.Count - 1)
 {
-CurrentInstancePageIndex = CurrentInstancePageIndex < MatchCollection.Count - 1 ? CurrentInstancePageIndex + 1 : 0;
+int lastPageIndex = m_documentManager != null ? m_documentManager.PageCount - 1 : MatchCollection.Count - 1;
+CurrentInstancePageIndex = CurrentInstancePageIndex < lastPageIndex ? CurrentInstancePageIndex + 1 : 0;
 while (!MatchCollection.ContainsKey(CurrentInstancePageIndex) || MatchCollection[CurrentInstancePageIndex] == null)
 {
-if (CurrentInstancePageIndex == MatchCollection.Count - 1)
+if (CurrentInstancePageIndex == lastPageIndex)
 CurrentInstancePageIndex = 0;
 else
 CurrentInstancePageIndex++;
@@ -131,11 +132,12 @@ if (SearchResults is not null && SearchResults.TotalMatchesCount > 1)
 UpdatePreviousData();
 if (CurrentInstanceItemIndex == 0)
 {
-CurrentInstancePageIndex = CurrentInstancePageIndex > 0 ? CurrentInstancePageIndex - 1 : MatchCollection.Count - 1;
+int lastPageIndex = m_documentManager != null ? m_documentManager.PageCount - 1 : MatchCollection.Count - 1;
+CurrentInstancePageIndex = CurrentInstancePageIndex > 0 ? CurrentInstancePageIndex - 1 : lastPageIndex;
 while (!MatchCollection.ContainsKey(CurrentInstancePageIndex) || MatchCollection[CurrentInstancePageIndex] == null)
 {
 if (CurrentInstancePageIndex == 0)
-CurrentInstancePageIndex = MatchCollection.Count - 1;
+CurrentInstancePageIndex = lastPageIndex;
 else
 CurrentInstancePageIndex--;
 }
@@ -162,9 +164,9 @@ m_documentManager = documentManager;
 internal void SearchText(string searchKey, CancellationTokenSource cancellationTokenSource, TextSearchOptions textSearchOptions = TextSearchOptions.None)
 {
 m_cancellationTokenSource?.Cancel();
-while (IsSearchProgressing)
+while (Volatile.Read(ref IsSearchProgressing))
 {
-Task.Delay(10);
+Thread.Sleep(10);
 }
 
 SearchResults?.Clear();
@@ -178,6 +180,7 @@ UpdateSearchInfo(searchKey, textSearchOptions, loadedDocument, StartingPageIndex
 if (StartingPageIndex != 0 && !m_cancellationTokenSource.IsCancellationRequested)
 UpdateSearchInfo(searchKey, textSearchOptions, loadedDocument, 0, StartingPageIndex - 1);
 m_cancellationTokenSource = null;
+IsSearchProgressing = false;
 }
 }
 
