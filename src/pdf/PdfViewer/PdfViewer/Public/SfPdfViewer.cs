@@ -574,6 +574,11 @@ namespace Syncfusion.Maui.PdfViewer
                             }
                         }
                         break;
+                    case PointerActions.Released:
+                        eraserPressed = false;
+                        if (this.ScrollView != null)
+                            this.ScrollView.IsScrolling = false;
+                        break;
                     case PointerActions.Cancelled:
                         eraserPressed = false;
                         break;
