@@ -15,8 +15,8 @@ namespace Syncfusion.Maui.PdfViewer.Tests
     {
         /// <summary>A one-page form: text "name", check box "agree", radio group "size" (S/M/L), combo "city",
         /// list "colors", signature "sign" and push button "reset". <paramref name="textFlags"/> are the /Ff of "name",
-        /// <paramref name="textAnnotFlags"/> the /F of its widget.</summary>
-        private static byte[] FormPdf(int textFlags = 0, int textAnnotFlags = 4) => TestHost.Pdf(1, build: document =>
+        /// <paramref name="textAnnotFlags"/> the /F of its widget, <paramref name="sizeFlags"/> the /Ff of "size" (without the radio flag a group of check boxes).</summary>
+        private static byte[] FormPdf(int textFlags = 0, int textAnnotFlags = 4, int sizeFlags = 1 << 15) => TestHost.Pdf(1, build: document =>
         {
             var page = document.Pages[0];
             var annots = new PdfArray(document);
@@ -63,7 +63,7 @@ namespace Syncfusion.Maui.PdfViewer.Tests
                 ("/Ff", new PdfInteger(textFlags)), ("/F", new PdfInteger(textAnnotFlags))));
             Field(Widget(620, ("/FT", new PdfName("/Btn")), ("/T", new PdfString("agree")), ("/V", new PdfName("/Off")),
                 ("/AS", new PdfName("/Off")), ("/AP", new PdfDictionary(document) { Elements = { ["/N"] = States("/Yes") } })));
-            var radio = Dict(("/FT", new PdfName("/Btn")), ("/T", new PdfString("size")), ("/Ff", new PdfInteger(1 << 15)), ("/V", new PdfName("/M")));
+            var radio = Dict(("/FT", new PdfName("/Btn")), ("/T", new PdfString("size")), ("/Ff", new PdfInteger(sizeFlags)), ("/V", new PdfName("/M")));
             var kids = new PdfArray(document);
             radio.Elements["/Kids"] = kids;
             double top = 590;
@@ -218,7 +218,13 @@ namespace Syncfusion.Maui.PdfViewer.Tests
 
             Assert.Equal(5, changed.Count);
             Assert.All(changed, s => Assert.Same(viewer, s));
+            Field<TextFormField>(viewer, "name").Widgets[0].BackgroundColor = Colors.Red;
+            Field<ButtonFormField>(viewer, "reset").Widgets[0].BackgroundColor = Colors.White.WithAlpha(0);
             var saved = SaveAndRead(viewer);
+            PdfArray? Background(string name) => saved.Pages[0].Elements.GetArray("/Annots")!.Elements.Select(a => (PdfDictionary)((PdfReference)a).Value)
+                .Single(w => w.Elements.GetString("/T") == name).Elements.GetDictionary("/MK")?.Elements.GetArray("/BG");
+            Assert.Equal(new[] { 1.0, 0, 0 }, Enumerable.Range(0, 3).Select(Background("name")!.Elements.GetReal));
+            Assert.Null(Background("reset"));
             Assert.Equal("Bo", SavedValue(saved, "name"));
             Assert.Equal("/Yes", SavedValue(saved, "agree"));
             Assert.Equal("/L", SavedValue(saved, "size"));
@@ -322,6 +328,7 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             Assert.Equal("Ann", name.Text);
             Assert.Equal(0, changes);
             Assert.Equal("Ann", SavedValue(SaveAndRead(viewer), "name"));
+            Assert.Equal("/M", SavedValue(SaveAndRead(Load(FormPdf(sizeFlags: 1))), "size"));
         }
 
         [Fact]
@@ -356,6 +363,13 @@ namespace Syncfusion.Maui.PdfViewer.Tests
                 ["sign"] = "", ["reset"] = "" }, Values(viewer));
             viewer.UndoCommand.Execute(null);
             Assert.Equal(filled, Values(viewer));
+            Field<ComboBoxFormField>(viewer, "city").Items.Clear();
+            Field<RadioButtonFormField>(viewer, "size").Items.Clear();
+            Field<ListBoxFormField>(viewer, "colors").Items.Clear();
+            viewer.ClearFormData();
+            Assert.Equal("", Field<ComboBoxFormField>(viewer, "city").SelectedItem);
+            Assert.Equal("", Field<RadioButtonFormField>(viewer, "size").SelectedItem);
+            Assert.Empty(Field<ListBoxFormField>(viewer, "colors").SelectedItems);
         }
 
         [Fact]
@@ -444,6 +458,9 @@ namespace Syncfusion.Maui.PdfViewer.Tests
 
             Assert.Equal("Cy", Field<TextFormField>(viewer, "name").Text);
             Assert.Equal("Oslo", Field<ComboBoxFormField>(viewer, "city").SelectedItem);
+            var group = Load(FormPdf(sizeFlags: 0));
+            group.ImportFormData(new MemoryStream(Encoding.UTF8.GetBytes("{\"size\":\"Off\"}")), DataFormat.Json);
+            Assert.False(Field<CheckboxFormField>(group, "size").IsChecked);
         }
 
         [Fact]
