@@ -174,6 +174,12 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             double scale = 595.0 / 842;
             Assert.Equal(1080, mixed.ExtentWidth, 0);
             Assert.Equal((2 + 595.0 / 842) * pageHeight * scale, mixed.ExtentHeight, 15.0);
+
+            // The first page, now narrower, is centred: going to it at a zoom brings its left edge into view.
+            mixed.ZoomFactor = 2;
+            mixed.GoToPage(1);
+            Host.Pump(TimeSpan.FromSeconds(1));
+            Assert.Equal(1080 - 1080 * scale, mixed.HorizontalOffset!.Value, 0);
         }
 
         [Fact]
@@ -265,6 +271,15 @@ namespace Syncfusion.Maui.PdfViewer.Tests
             var viewer = TestHost.LoadViewer(TestHost.Pdf(4));
             viewer.PageLayoutMode = PageLayoutMode.Single;
             Host.Pump(TimeSpan.FromSeconds(1));
+
+            // An offset in this layout is one within the page shown: asked for twice, the view stays there.
+            viewer.ZoomFactor = 2;
+            Host.Pump(TimeSpan.FromSeconds(1));
+            viewer.ScrollToOffset(0, 300);
+            viewer.ScrollToOffset(0, 300);
+            Host.Pump(TimeSpan.FromSeconds(1));
+            Assert.Equal(-300, viewer.ConvertPagePointToClientPoint(new Point(0, 0), 1).Y, 0);
+            viewer.ZoomFactor = 1;
 
             viewer.GoToNextPage();
             Assert.True(Host.WaitFor(() => viewer.PageNumber == 2, Short), $"next: {viewer.PageNumber}");
