@@ -19,7 +19,7 @@ namespace Syncfusion.Maui.PdfViewer
 
         private void OnAnnotationEdited(Annotation annotation, AnnotationPropertyChangedEventArgs info)
         {
-            if (annotation != null && info != null && isErasedInkAnnotation(annotation, info))
+            if (annotation != null && info != null && isNotErasedInkAnnotation(annotation, info))
             {
                 CheckChangeTrackerReady();
                 AnnotationEditCommand? annotationEditCommand = new AnnotationEditCommand(annotation, info.PropertyName, info.OldValue, info.NewValue);

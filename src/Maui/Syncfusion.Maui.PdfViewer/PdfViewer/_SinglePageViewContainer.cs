@@ -1019,7 +1019,7 @@ namespace Syncfusion.Maui.PdfViewer
             }
         }
 
-        internal bool IsAnnotationModeNotNone()
+        internal bool IsAnnotationModeNone()
         {
             if (pdfViewer != null)
                 return pdfViewer.AnnotationMode == AnnotationMode.None;

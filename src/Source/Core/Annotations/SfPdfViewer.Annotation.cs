@@ -643,7 +643,7 @@ namespace Syncfusion.Maui.PdfViewer
             });
         }
 
-        private bool isErasedInkAnnotation(Annotation annotation, AnnotationPropertyChangedEventArgs property)
+        private bool isNotErasedInkAnnotation(Annotation annotation, AnnotationPropertyChangedEventArgs property)
         {
             if (annotation is InkAnnotation && property != null)
             {
