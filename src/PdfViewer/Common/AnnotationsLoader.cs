@@ -1098,18 +1098,18 @@ namespace Syncfusion.Maui.PdfViewer
                         return;
                     if (!IsLinkAnnotation(annotation))
                     {
-                        var dummy = CreateExistingAnnotation(annotation, pageNumber);
-                        if (dummy != null)
+                        var existingAnnotation = CreateExistingAnnotation(annotation, pageNumber);
+                        if (existingAnnotation != null)
                         {
-                            dummy.ZOrder = pageAnnotationZIndex++;
-                            if (dummy is InkAnnotation || dummy is StampAnnotation)
+                            existingAnnotation.ZOrder = pageAnnotationZIndex++;
+                            if (existingAnnotation is InkAnnotation || existingAnnotation is StampAnnotation)
                             {
-                                CheckInkOverlapsSignatureField(dummy);
+                                CheckInkOverlapsSignatureField(existingAnnotation);
                             }
-                            if (!dummy.Hidden)
+                            if (!existingAnnotation.Hidden)
                             {
-                                Annotations?.Add(dummy);
-                                list.Add(dummy);
+                                Annotations?.Add(existingAnnotation);
+                                list.Add(existingAnnotation);
                             }
                         }
                     }
@@ -1306,7 +1306,7 @@ namespace Syncfusion.Maui.PdfViewer
         /// <returns>PDF annotation.</returns>
         private Annotation? CreateExistingAnnotation(PdfAnnotation annotation, int pageNumber)
         {
-            Annotation? dummy = null;
+            Annotation? existingAnnotation = null;
             var loadedAnnotation = annotation as PdfLoadedAnnotation;
             if (loadedAnnotation == null)
                 return null;
@@ -1321,10 +1321,10 @@ namespace Syncfusion.Maui.PdfViewer
             annotationBounds = (RectF)ConversionUtil.AdjustForRotation(loadedAnnotation.Page.Size.Width, loadedAnnotation.Page.Size.Height, loadedAnnotation.Page.Rotation, annotationBounds);
 
             if (loadedAnnotation is PdfLoadedRectangleAnnotation || loadedAnnotation is PdfLoadedSquareAnnotation)
-                dummy = new SquareAnnotation(annotationBounds, pageNumber);
+                existingAnnotation = new SquareAnnotation(annotationBounds, pageNumber);
             else if (loadedAnnotation is PdfLoadedCircleAnnotation || loadedAnnotation is PdfLoadedEllipseAnnotation)
             {
-                dummy = new CircleAnnotation(annotationBounds, pageNumber);
+                existingAnnotation = new CircleAnnotation(annotationBounds, pageNumber);
             }
             else if (loadedAnnotation is PdfLoadedLineAnnotation loadedLineAnnotation)
             {
@@ -1347,9 +1347,9 @@ namespace Syncfusion.Maui.PdfViewer
                 lines[3] = (float)pointTwo.Y;
 
                 if (loadedLineAnnotation.EndLineStyle == PdfLineEndingStyle.OpenArrow)
-                    dummy = new LineAnnotation(lines, pageNumber, annotationBounds, LineEndingStyle.Open);
+                    existingAnnotation = new LineAnnotation(lines, pageNumber, annotationBounds, LineEndingStyle.Open);
                 else
-                    dummy = new LineAnnotation(lines, pageNumber, annotationBounds, LineEndingStyle.None);
+                    existingAnnotation = new LineAnnotation(lines, pageNumber, annotationBounds, LineEndingStyle.None);
             }
             else if (loadedAnnotation is PdfLoadedPolyLineAnnotation)
             {
@@ -1369,7 +1369,7 @@ namespace Syncfusion.Maui.PdfViewer
                 if (points.Count >= 2 && points[points.Count - 1] == points[points.Count - 2])
                     points.RemoveAt(points.Count - 1);
 
-                dummy = new PolylineAnnotation(points, pageNumber, polylineAnnotation.Border.Width);
+                existingAnnotation = new PolylineAnnotation(points, pageNumber, polylineAnnotation.Border.Width);
             }
             else if (loadedAnnotation is PdfLoadedPolygonAnnotation)
             {
@@ -1388,7 +1388,7 @@ namespace Syncfusion.Maui.PdfViewer
                         points.Add(newPoint);
                 }
 
-                dummy = new PolygonAnnotation(points, pageNumber, polygonAnnotation.Border.BorderLineWidth);
+                existingAnnotation = new PolygonAnnotation(points, pageNumber, polygonAnnotation.Border.BorderLineWidth);
             }
             else if (loadedAnnotation is PdfLoadedInkAnnotation)
             {
@@ -1398,13 +1398,13 @@ namespace Syncfusion.Maui.PdfViewer
                     annotationBounds.Y = 0;
                 }
 
-                dummy = new InkAnnotation(inkAnnotation.BorderWidth, inkAnnotation.InkPointsCollection, pageNumber, inkAnnotation.Page.Size.Height);
+                existingAnnotation = new InkAnnotation(inkAnnotation.BorderWidth, inkAnnotation.InkPointsCollection, pageNumber, inkAnnotation.Page.Size.Height);
 
                 var inkPage = inkAnnotation.Page;
                 if (inkPage.Rotation != PdfPageRotateAngle.RotateAngle0)
                 {
                     var rotatedPointsCollection = new List<List<float>>();
-                    if (dummy is InkAnnotation inkAnnotationPoints)
+                    if (existingAnnotation is InkAnnotation inkAnnotationPoints)
                     {
                         foreach (var pointsCollection in inkAnnotationPoints.PointsCollection)
                         {
@@ -1433,7 +1433,7 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (images[0] != null)
                     {
-                        dummy = new StampAnnotation(images[0], pageNumber, annotationBounds);
+                        existingAnnotation = new StampAnnotation(images[0], pageNumber, annotationBounds);
                     }
                 }
                 else
@@ -1444,7 +1444,7 @@ namespace Syncfusion.Maui.PdfViewer
                         var iconName = stampAnnotation.Dictionary.Items[new PdfName("Name")].ToString();
                         if (iconName != null && IsValidIconName(iconName))
                         {
-                            dummy = new StampAnnotation(annotationBounds, pageNumber, stampAnnotation);
+                            existingAnnotation = new StampAnnotation(annotationBounds, pageNumber, stampAnnotation);
                         }
                     }
                 }
@@ -1492,19 +1492,19 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     // Highlight annotation.
                     case PdfTextMarkupAnnotationType.Highlight:
-                        dummy = new HighlightAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
+                        existingAnnotation = new HighlightAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
                         break;
                     // Underline annotation.
                     case PdfTextMarkupAnnotationType.Underline:
-                        dummy = new UnderlineAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
+                        existingAnnotation = new UnderlineAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
                         break;
                     // Squiggly annotation.
                     case PdfTextMarkupAnnotationType.Squiggly:
-                        dummy = new SquigglyAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
+                        existingAnnotation = new SquigglyAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
                         break;
                     // StrikeOut annotation.
                     case PdfTextMarkupAnnotationType.StrikeOut:
-                        dummy = new StrikeOutAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
+                        existingAnnotation = new StrikeOutAnnotation(pageNumber, textMarkupAnnotationRectangles, annotationBounds) { Rotation = loadedPage.Rotation };
                         break;
                 }
             }
@@ -1521,11 +1521,11 @@ namespace Syncfusion.Maui.PdfViewer
 
                 var loadedPage = popupAnnotation.Page;
                 annotationBounds = (RectF)AdjustForStickyRotation(loadedPage.Size.Width, loadedPage.Size.Height, loadedPage.Rotation, annotationBounds);
-                dummy = new StickyNoteAnnotation(pageNumber, annotationBounds, popupAnnotation.Text, (StickyNoteIcon)popupAnnotation.Icon);
+                existingAnnotation = new StickyNoteAnnotation(pageNumber, annotationBounds, popupAnnotation.Text, (StickyNoteIcon)popupAnnotation.Icon);
                 var culture = CultureInfo.CurrentCulture;
                 string dateTimeFormats = culture.DateTimeFormat.ShortDatePattern + " " + culture.DateTimeFormat.ShortTimePattern;
-                dummy.DateTime = popupAnnotation.ModifiedDate.ToString(dateTimeFormats, culture);
-                dummy.Author = popupAnnotation.Author;
+                existingAnnotation.DateTime = popupAnnotation.ModifiedDate.ToString(dateTimeFormats, culture);
+                existingAnnotation.Author = popupAnnotation.Author;
             }
             else if (loadedAnnotation is PdfLoadedFreeTextAnnotation)
             {
@@ -1538,7 +1538,7 @@ namespace Syncfusion.Maui.PdfViewer
                     annotationBounds = new RectF(bounds.X, bounds.Y, bounds.Width, bounds.Height);
                 }
                 annotationBounds = (RectF)AdjustForFreeTextRotation(freeTextAnnotation.Page.Size.Width, freeTextAnnotation.Page.Size.Height, freeTextAnnotation.Page.Rotation, annotationBounds);
-                dummy = new FreeTextAnnotation(freeTextAnnotation.Text, pageNumber, annotationBounds);
+                existingAnnotation = new FreeTextAnnotation(freeTextAnnotation.Text, pageNumber, annotationBounds);
             }
             else
             {
@@ -1546,31 +1546,31 @@ namespace Syncfusion.Maui.PdfViewer
             }
 #pragma warning restore CS8629 
 
-            if (dummy != null)
+            if (existingAnnotation != null)
             {
-                dummy.PropertyChanging += Annotation_PropertyChanging;
-                dummy.PropertyChanged += Annotation_PropertyChanged;
+                existingAnnotation.PropertyChanging += Annotation_PropertyChanging;
+                existingAnnotation.PropertyChanged += Annotation_PropertyChanged;
                 if (loadedAnnotation.Dictionary.ContainsKey("CustomData"))
                 {
-                    dummy.CustomData = loadedAnnotation.GetValues("CustomData").FirstOrDefault();
+                    existingAnnotation.CustomData = loadedAnnotation.GetValues("CustomData").FirstOrDefault();
                 }
 
-                dummy.SetName(loadedAnnotation.Name);
+                existingAnnotation.SetName(loadedAnnotation.Name);
 
-                if (dummy is InkAnnotation ink)
+                if (existingAnnotation is InkAnnotation ink)
                     ink.SetThickness(loadedAnnotation.Border.Width);
-                else if (dummy is ShapeAnnotation shape)
+                else if (existingAnnotation is ShapeAnnotation shape)
                 {
                     shape.SetThickness(loadedAnnotation.Border.Width);
                     SetBorderStyle(shape, loadedAnnotation);
                 }
 
-                dummy.SetColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.Color.R, loadedAnnotation.Color.G, loadedAnnotation.Color.B, loadedAnnotation.Color.A));
-                dummy.SetFillColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.InnerColor.R, loadedAnnotation.InnerColor.G, loadedAnnotation.InnerColor.B, loadedAnnotation.InnerColor.A));
-                dummy.SetOpacity(loadedAnnotation.Opacity);
+                existingAnnotation.SetColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.Color.R, loadedAnnotation.Color.G, loadedAnnotation.Color.B, loadedAnnotation.Color.A));
+                existingAnnotation.SetFillColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.InnerColor.R, loadedAnnotation.InnerColor.G, loadedAnnotation.InnerColor.B, loadedAnnotation.InnerColor.A));
+                existingAnnotation.SetOpacity(loadedAnnotation.Opacity);
                 if (loadedAnnotation.AnnotationFlags == (PdfAnnotationFlags.Locked | PdfAnnotationFlags.Print))
-                    dummy.SetIsLocked(true);
-                if (dummy is FreeTextAnnotation freeTextAnnotation && loadedAnnotation is PdfLoadedFreeTextAnnotation)
+                    existingAnnotation.SetIsLocked(true);
+                if (existingAnnotation is FreeTextAnnotation freeTextAnnotation && loadedAnnotation is PdfLoadedFreeTextAnnotation)
                 {
                     var sourceAnnotation = loadedAnnotation as PdfLoadedFreeTextAnnotation;
                     if (sourceAnnotation != null)
@@ -1581,22 +1581,22 @@ namespace Syncfusion.Maui.PdfViewer
                             freeTextAnnotation.FreeTextRotation = 0;
                         freeTextAnnotation.IsNewlyAdded = false;
                         freeTextAnnotation.SetBorderThickness(loadedAnnotation.Border.Width);
-                        dummy.SetColor(new Microsoft.Maui.Graphics.Color(sourceAnnotation.TextMarkupColor.R, sourceAnnotation.TextMarkupColor.G, sourceAnnotation.TextMarkupColor.B, sourceAnnotation.TextMarkupColor.A));
-                        dummy.SetFillColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.Color.R, loadedAnnotation.Color.G, loadedAnnotation.Color.B, loadedAnnotation.Color.A));
+                        existingAnnotation.SetColor(new Microsoft.Maui.Graphics.Color(sourceAnnotation.TextMarkupColor.R, sourceAnnotation.TextMarkupColor.G, sourceAnnotation.TextMarkupColor.B, sourceAnnotation.TextMarkupColor.A));
+                        existingAnnotation.SetFillColor(new Microsoft.Maui.Graphics.Color(loadedAnnotation.Color.R, loadedAnnotation.Color.G, loadedAnnotation.Color.B, loadedAnnotation.Color.A));
                         freeTextAnnotation.SetTextSize((float)sourceAnnotation.Font.Size);
                         freeTextAnnotation.SetBorderColor(new Microsoft.Maui.Graphics.Color(sourceAnnotation.BorderColor.R, sourceAnnotation.BorderColor.G, sourceAnnotation.BorderColor.B, sourceAnnotation.BorderColor.A));
                     }
                 }
-                if (dummy is StickyNoteAnnotation && loadedAnnotation.AnnotationFlags == (PdfAnnotationFlags.Locked | PdfAnnotationFlags.NoRotate | PdfAnnotationFlags.NoZoom | PdfAnnotationFlags.Print))
-                    dummy.SetIsLocked(true);
-                if (dummy is StickyNoteAnnotation && loadedAnnotation.AnnotationFlags == (PdfAnnotationFlags.Hidden | PdfAnnotationFlags.NoZoom | PdfAnnotationFlags.NoRotate))
-                    dummy.Hidden = true;
+                if (existingAnnotation is StickyNoteAnnotation && loadedAnnotation.AnnotationFlags == (PdfAnnotationFlags.Locked | PdfAnnotationFlags.NoRotate | PdfAnnotationFlags.NoZoom | PdfAnnotationFlags.Print))
+                    existingAnnotation.SetIsLocked(true);
+                if (existingAnnotation is StickyNoteAnnotation && loadedAnnotation.AnnotationFlags == (PdfAnnotationFlags.Hidden | PdfAnnotationFlags.NoZoom | PdfAnnotationFlags.NoRotate))
+                    existingAnnotation.Hidden = true;
                 if (loadedAnnotation.AnnotationFlags == PdfAnnotationFlags.Hidden)
-                    dummy.Hidden = true;
-                MapAnnotationToPdfAnnotation(dummy, annotation);
+                    existingAnnotation.Hidden = true;
+                MapAnnotationToPdfAnnotation(existingAnnotation, annotation);
             }
 
-            return dummy;
+            return existingAnnotation;
         }
 
         private bool IsValidIconName(string iconName)

@@ -270,21 +270,21 @@ namespace Syncfusion.Maui.PdfViewer
                 VerticalTextAlignment = TextAlignment.Center,
                 FontAttributes = FontAttributes.Bold,
             };
-            float dummy = (float)AnnotationConstants.PageSizeMultiplier;
+            float pageSizeMultiplier = (float)AnnotationConstants.PageSizeMultiplier;
             float maxStampArea = (float)((Bounds.Width - AnnotationConstants.SelectionBorderMargin) * (Bounds.Height - AnnotationConstants.SelectionBorderMargin));
             if (IsSignature)
             {
                 if (!string.IsNullOrEmpty(fontFamily))
                     label.FontFamily = fontFamily;
 
-                label.FontSize = AnnotationConstants.SignatureFontSize * dummy;
+                label.FontSize = AnnotationConstants.SignatureFontSize * pageSizeMultiplier;
             }
             else
             {
                 if (!string.IsNullOrEmpty(label.Text))
                 {
                     float fontToAreaFitMultiplier = (float)Math.Sqrt(maxStampArea / label.Text.Length);
-                    label.FontSize = fontToAreaFitMultiplier * dummy;
+                    label.FontSize = fontToAreaFitMultiplier * pageSizeMultiplier;
                 }
             }
             double fontToWidthFactor = -1;
