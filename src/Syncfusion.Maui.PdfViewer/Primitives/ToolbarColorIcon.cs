@@ -21,8 +21,8 @@ namespace Syncfusion.Maui.PdfViewer
         /// <summary>
         /// Defines the stroke color of the selection ellipse.
         /// </summary>
-        private static readonly BindableProperty ToolbarColorIconSelectionStroketrokeColorProperty =
-           BindableProperty.Create(nameof(ToolbarColorIconSelectionStroketrokeColor), typeof(Color), typeof(ToolbarColorIcon),
+        private static readonly BindableProperty ToolbarColorIconSelectionStrokeColorProperty =
+           BindableProperty.Create(nameof(ToolbarColorIconSelectionStrokeColor), typeof(Color), typeof(ToolbarColorIcon),
            Color.FromArgb("#1C1B1F"), BindingMode.OneWay);
 
         #endregion
@@ -71,7 +71,7 @@ namespace Syncfusion.Maui.PdfViewer
                 FillEllipse.VerticalOptions = LayoutOptions.Center;
                 grid.Children.Add(FillEllipse);
                 this.SelectionStroke = new Ellipse();
-                SelectionStroke.Stroke = this.ToolbarColorIconSelectionStroketrokeColor;
+                SelectionStroke.Stroke = this.ToolbarColorIconSelectionStrokeColor;
                 SelectionStroke.StrokeThickness = 2;
                 SelectionStroke.HeightRequest = 32;
                 SelectionStroke.WidthRequest = 32;
@@ -98,9 +98,9 @@ namespace Syncfusion.Maui.PdfViewer
         /// <summary>
         /// Gets the stroke color of the selection ellipse.
         /// </summary>
-        internal Color ToolbarColorIconSelectionStroketrokeColor
+        internal Color ToolbarColorIconSelectionStrokeColor
         {
-            get => (Color)this.GetValue(ToolbarColorIconSelectionStroketrokeColorProperty);
+            get => (Color)this.GetValue(ToolbarColorIconSelectionStrokeColorProperty);
         }
 
         #endregion
@@ -131,7 +131,7 @@ namespace Syncfusion.Maui.PdfViewer
         public void OnControlThemeChanged(string oldTheme, string newTheme)
         {
             base.SetDynamicResource(ToolbarColorIconFillEllipseStrokeColorProperty, "SfPdfViewerColorPaletteSelectedButtonStrokeColor");
-            base.SetDynamicResource(ToolbarColorIconSelectionStroketrokeColorProperty, "SfPdfViewerColorPaletteSelectedButtonStrokeColor");
+            base.SetDynamicResource(ToolbarColorIconSelectionStrokeColorProperty, "SfPdfViewerColorPaletteSelectedButtonStrokeColor");
         }
 
         /// <summary>

@@ -312,31 +312,31 @@ namespace Syncfusion.Maui.PdfViewer
 
         private void VisibleOrInVisibleBorderStyleIcon(SecondaryAnnotationToolbarView e)
         {
-            View? bstoAdd = e.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "BorderStyleAddButton")?.View;
+            View? borderStyleAddView = e.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "BorderStyleAddButton")?.View;
 
-            View? bstoRemove = e.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "BorderStyleRemoveButton")?.View;
+            View? borderStyleRemoveView = e.ScrollableToolbar?.Items?.OfType<SfToolbarItem>().FirstOrDefault(x => x.Key == "BorderStyleRemoveButton")?.View;
 
             if ((SelectedAnnotation is PolygonAnnotation annotation && annotation.BorderStyle == BorderStyle.Cloudy) ||
                 AnnotationSettings.Polygon.BorderStyle == BorderStyle.Cloudy)
             {
-                if (bstoAdd is VisualElement addView)
+                if (borderStyleAddView is VisualElement addView)
                 {
                     addView.IsVisible = false;
                 }
 
-                if (bstoRemove is VisualElement removeView)
+                if (borderStyleRemoveView is VisualElement removeView)
                 {
                     removeView.IsVisible = true;
                 }
             }
             else
             {
-                if (bstoAdd is VisualElement addView)
+                if (borderStyleAddView is VisualElement addView)
                 {
                     addView.IsVisible = true;
                 }
 
-                if (bstoRemove is VisualElement removeView)
+                if (borderStyleRemoveView is VisualElement removeView)
                 {
                     removeView.IsVisible = false;
                 }

@@ -943,9 +943,9 @@ namespace Syncfusion.Maui.PdfViewer
                         viewer.ZoomTo((float)n);
                     }
                 },
-                coerceValue: (sfpdfviewr, value) =>
+                coerceValue: (bindable, value) =>
                 {
-                    if (sfpdfviewr is SfPdfViewer pdfViewer)
+                    if (bindable is SfPdfViewer pdfViewer)
                         return pdfViewer.ViewportManager?.ValidateBoundedZoomLevel((float)value);
                     return value;
                 });
