@@ -379,7 +379,7 @@ namespace Syncfusion.Maui.PdfViewer
             {
                 if (item is not null && (page = item) is not null)
                 {
-                    if (page.Content as PdfPageView is PdfPageView pageView)
+                    if (page.Content is PdfPageView pageView)
                     {
                         if (pageView.PageNumber == pageNumber && page.ZoomFactor != 1)
                         page.ZoomTo(1, new Microsoft.Maui.Graphics.Point(page.ScrollX, page.ScrollY));
@@ -925,7 +925,7 @@ namespace Syncfusion.Maui.PdfViewer
             if(m_currentPagesInLayout.Contains(pageIndex))
             {
                 var index = GetChildIndex(pageIndex);
-                if(index != -1 && Children.Count >= index + 1 && Children[index] as SinglePageScrollView is SinglePageScrollView view)
+                if(index != -1 && Children.Count >= index + 1 && Children[index] is SinglePageScrollView view)
                 {
                     var page = view.Content as PdfPageView;
                     if (page != null)

@@ -853,7 +853,7 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             for (int i = 0; i < textMarkup?.Children.Count; i++)
                             {
-                                if (textMarkup.Children[i] as PathGeometry is PathGeometry pathGeometry)
+                                if (textMarkup.Children[i] is PathGeometry pathGeometry)
                                 {
                                     pathGeometry.BackgroundColor = annotation.Color.MultiplyAlpha(annotation.Opacity * 0.3f);
                                 }
@@ -898,7 +898,7 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             for (int i = 0; i < textMarkup?.Children.Count; i++)
                             {
-                                if (textMarkup.Children[i] as Microsoft.Maui.Controls.Shapes.Line is Microsoft.Maui.Controls.Shapes.Line squigglyLine)
+                                if (textMarkup.Children[i] is Microsoft.Maui.Controls.Shapes.Line squigglyLine)
                                 {
                                     squigglyLine.BackgroundColor = annotation.Color.MultiplyAlpha(annotation.Opacity);
                                     squigglyLine.Stroke = annotation.Color.MultiplyAlpha(annotation.Opacity);
@@ -944,7 +944,7 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             for (int i = 0; i < textMarkup?.Children.Count; i++)
                             {
-                                if (textMarkup.Children[i] as PathGeometry is PathGeometry squigglyLine)
+                                if (textMarkup.Children[i] is PathGeometry squigglyLine)
                                 {
                                     squigglyLine.Stroke = annotation.Color.MultiplyAlpha(annotation.Opacity);
                                 }
@@ -989,7 +989,7 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             if (stickyNoteView?.Children.Count > 0)
                             {
-                                if (stickyNoteView.Children[0] as Microsoft.Maui.Controls.Grid is Microsoft.Maui.Controls.Grid views && views != null)
+                                if (stickyNoteView.Children[0] is Microsoft.Maui.Controls.Grid views && views != null)
                                 {
                                     views.Opacity = annotation.Opacity;
                                 }
@@ -999,9 +999,9 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             if (stickyNoteView?.Children.Count > 0)
                             {
-                                if (stickyNoteView.Children[0] as Microsoft.Maui.Controls.Grid is Microsoft.Maui.Controls.Grid views && views != null)
+                                if (stickyNoteView.Children[0] is Microsoft.Maui.Controls.Grid views && views != null)
                                 {
-                                    if (views.Children[0] as PathGeometry is PathGeometry geometry)
+                                    if (views.Children[0] is PathGeometry geometry)
                                     {
                                         geometry.Fill = annotation.Color;
                                     }
@@ -1012,7 +1012,7 @@ namespace Syncfusion.Maui.PdfViewer
                         {
                             if (stickyNoteView?.Children.Count > 0)
                             {
-                                if (stickyNoteView.Children[0] as Microsoft.Maui.Controls.Grid is Microsoft.Maui.Controls.Grid noteView && noteView != null)
+                                if (stickyNoteView.Children[0] is Microsoft.Maui.Controls.Grid noteView && noteView != null)
                                 {
                                     stickyNoteView.Children.Remove(noteView);
                                     stickyNote.Bounds = stickyNote.GetDefualtStickyNoteSize();
@@ -1039,30 +1039,30 @@ namespace Syncfusion.Maui.PdfViewer
                     {
                         if (freeTextAnnotationView?.Children.Count > 0)
                         {
-                            if (freeTextAnnotationView.Children[0] as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border borderView && borderView != null)
+                            if (freeTextAnnotationView.Children[0] is Microsoft.Maui.Controls.Border borderView && borderView != null)
                             {
-                                if (borderView.Content as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border bordr)
+                                if (borderView.Content is Microsoft.Maui.Controls.Border bordr)
                                 {
                                     if (propertyName == "Color")
                                     {
-                                        if (bordr.Content as Label is Label label)
+                                        if (bordr.Content is Label label)
                                         {
                                             label.TextColor = freeText.Color;
                                         }
-                                        else if (bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                                        else if (bordr.Content is CustomizedEditor textEditor)
                                         {
                                             textEditor.TextColor = freeText.Color;
                                         }
                                     }
                                     else if (propertyName == "Text")
                                     {
-                                        if (bordr.Content as Label is Label label)
+                                        if (bordr.Content is Label label)
                                         {
                                             label.Text = freeText.Text;
                                             freeTextAnnotationView.SetBoundsSilently(freeTextAnnotationView.GetConstraintTextBounds(label));
                                             this.UpdateAnnotationBounds(annotation);
                                         }
-                                        else if (bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                                        else if (bordr.Content is CustomizedEditor textEditor)
                                         {
                                             textEditor.Text = freeText.Text;
                                             freeTextAnnotationView.SetBoundsSilently(freeTextAnnotationView.GetConstraintTextBounds(textEditor!));
@@ -1072,11 +1072,11 @@ namespace Syncfusion.Maui.PdfViewer
                                     else if (propertyName == "FontSize")
                                     {
                                         double scaleFactor = this.ZoomFactor > 1 ? AnnotationConstants.PageSizeMultiplier * AnnotationConstants.ZoomFactor : AnnotationConstants.PageSizeMultiplier;
-                                        if (bordr.Content as Label is Label label)
+                                        if (bordr.Content is Label label)
                                         {
                                             label.FontSize = freeText.FontSize * scaleFactor;
                                         }
-                                        else if (bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                                        else if (bordr.Content is CustomizedEditor textEditor)
                                         {
                                             textEditor.FontSize = freeText.FontSize * scaleFactor;
                                         }
@@ -1117,13 +1117,13 @@ namespace Syncfusion.Maui.PdfViewer
                                         if (this.ZoomFactor >= 1)
                                         {
                                             borderView.Margin = new Thickness(AnnotationConstants.SelectionBorderMargin * AnnotationConstants.ZoomFactor);
-                                            if (bordr.Content as Label is Label label)
+                                            if (bordr.Content is Label label)
                                             {
                                                 label.Text = freeText.Text;
                                                 label.FontSize = freeText.FontSize * AnnotationConstants.PageSizeMultiplier * AnnotationConstants.ZoomFactor;
                                                 this.UpdateAnnotationBounds(annotation);
                                             }
-                                            else if (bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                                            else if (bordr.Content is CustomizedEditor textEditor)
                                             {
                                                 textEditor.Text = freeText.Text;
                                                 textEditor.FontSize = freeText.FontSize * AnnotationConstants.PageSizeMultiplier * AnnotationConstants.ZoomFactor;
@@ -1133,13 +1133,13 @@ namespace Syncfusion.Maui.PdfViewer
                                         else
                                         {
                                             borderView.Margin = new Thickness(AnnotationConstants.SelectionBorderMargin);
-                                            if (bordr.Content as Label is Label label)
+                                            if (bordr.Content is Label label)
                                             {
                                                 label.Text = freeText.Text;
                                                 label.FontSize = freeText.FontSize * AnnotationConstants.PageSizeMultiplier;
                                                 this.UpdateAnnotationBounds(annotation);
                                             }
-                                            else if (bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                                            else if (bordr.Content is CustomizedEditor textEditor)
                                             {
                                                 textEditor.Text = freeText.Text;
                                                 textEditor.FontSize = freeText.FontSize * AnnotationConstants.PageSizeMultiplier;
@@ -1191,9 +1191,9 @@ namespace Syncfusion.Maui.PdfViewer
                 {
                     if (annotationView?.Children.Count > 0)
                     {
-                        if (annotationView.Children[0] as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border borderView && borderView != null)
+                        if (annotationView.Children[0] is Microsoft.Maui.Controls.Border borderView && borderView != null)
                         {
-                            if (borderView.Content as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border border)
+                            if (borderView.Content is Microsoft.Maui.Controls.Border border)
                             {
                                 annotationView!.Children.Remove(borderView!);
                                 var borderWidth = freeTextAnnotation.BorderWidth * AnnotationConstants.PageSizeMultiplier * AnnotationConstants.ZoomFactor;
@@ -1410,7 +1410,7 @@ namespace Syncfusion.Maui.PdfViewer
                 RectF rect = new RectF(x, y, width, height);
                 if (this.ActiveFreeText.Children[0] is Microsoft.Maui.Controls.Border borderView && borderView != null)
                 {
-                    if (borderView.Content as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border bordr && bordr.Content as CustomizedEditor is CustomizedEditor textEditor)
+                    if (borderView.Content is Microsoft.Maui.Controls.Border bordr && bordr.Content is CustomizedEditor textEditor)
                     {
                         if (!rect.Contains((PointF)e.TapPoint))
                         {
@@ -1665,7 +1665,7 @@ namespace Syncfusion.Maui.PdfViewer
         {
             if (freeTextView.Children[0] is Microsoft.Maui.Controls.Border borderView && borderView != null)
             {
-                if (borderView.Content as Microsoft.Maui.Controls.Border is Microsoft.Maui.Controls.Border bordr && bordr.Content as Microsoft.Maui.Controls.Editor is Microsoft.Maui.Controls.Editor textEditor)
+                if (borderView.Content is Microsoft.Maui.Controls.Border bordr && bordr.Content is Microsoft.Maui.Controls.Editor textEditor)
                 {
                     borderView.Padding = 0;
                     if (freeTextView is FreeTextAnnotationView annotationView)
