@@ -1491,8 +1491,9 @@ namespace Syncfusion.Maui.PdfViewer
                 }
 
                 // Reset the form field to view state on tap to other place
-                this.ResetListBoxFormFieldState(new Point(e.TapPoint.X / ZoomFactor, e.TapPoint.Y / ZoomFactor));
-                this.ResetComboBoxFormFieldState(new Point(e.TapPoint.X / ZoomFactor, e.TapPoint.Y / ZoomFactor));
+                Point unzoomedTapPoint = new Point(e.TapPoint.X / ZoomFactor, e.TapPoint.Y / ZoomFactor);
+                this.ResetListBoxFormFieldState(unzoomedTapPoint);
+                this.ResetComboBoxFormFieldState(unzoomedTapPoint);
             }
 
             return false;
